@@ -60,7 +60,7 @@ namespace ManagerCenter.Confige
                         PublicHead = new byte[10] { 0x47, 0x56, 0x53, 0xCC, 0xCE, 0xCF, 0xCE, 0xCF, 0xC8, 0x00 };
                         break;
                     default:
-                        throw new ArgumentNullException("SoftType Unknown");
+                        throw new ArgumentException("SoftType Unknown", "value");
                 }
                 _SoftType = value;
             }

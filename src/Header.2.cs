@@ -160,7 +160,7 @@ namespace ManagerCenter.Confige
             else if ((vCaseType == 0x32) || (vCaseType == 0x35) || (vCaseType == 0x34) || (vCaseType == 0x36))//室内机/管理机/围墙机/二次门口机
             {
                 vBuildID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                if (vBuildID > 999)
+                if ((vBuildID < 1) || (vBuildID > 999))
                 {
                     Base.CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", Base.CYMessageBox.CYButtons.CYOK, Base.CYMessageBox.CYIcon.ICON_ERROR);
                     return BitConverter.GetBytes(0);

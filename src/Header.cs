@@ -174,9 +174,9 @@ namespace ManagerCenter.Confige
             }
             else if (HeaderFirst == 0x32 || HeaderFirst == 0x34 || HeaderFirst == 0x35 || HeaderFirst == 0x36)  //2,4,5,6 专用区域增加点
             {
-                Unit_Num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);  // 0～999
+                Unit_Num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);  // 1～999
                 Console.Write("Unit_Num={0} \n", Unit_Num);
-                if (Unit_Num > 999)
+                if ((Unit_Num < 1) || (Unit_Num > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
                     return BitConverter.GetBytes(0);

@@ -175,7 +175,7 @@ namespace ManagerCenter.Confige
 					{
 						FillingID += 2;	//围墙机，阳台机
 					}
-					if( FillingID < 5 || FillingID>8 )
+					if( FillingID < 5 || FillingID>8 || BCDToInt(ID[5]) > 4 )
 					{
 						String strMessage = "ID转IP过程中编号出现异常！";
                         throw new System.ArgumentException(strMessage);
@@ -190,7 +190,7 @@ namespace ManagerCenter.Confige
 			else if( (Type == '2') || (Type == '5') || (Type == '4'))	//围墙机 单门口机 梯口机
 			{
 				FloorID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);	//ID号楼栋号
-                if (FloorID > 999)
+                if ((FloorID < 1) || (FloorID > 999))
                 {
                     String strMessage = "ID转IP过程中楼栋号出现异常！";
                     throw new System.ArgumentException(strMessage);
@@ -404,7 +404,7 @@ namespace ManagerCenter.Confige
 					{
 						FillingID += 2;	//围墙机，阳台机
 					}
-					if( FillingID < 5 || FillingID>8 )
+					if( FillingID < 5 || FillingID>8 || BCDToInt(ID[5]) > 4 )
 					{
 						String strMessage = "ID转IP过程中编号出现异常！";
 						ManagerCenter.Base.CYMessageBox.Show(strMessage, 
@@ -421,7 +421,7 @@ namespace ManagerCenter.Confige
 			else if( (Type == '2') || (Type == '5') || (Type == '4'))	//围墙机 单门口机 梯口机
 			{
 				FloorID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);	//ID号楼栋号
-				if( FloorID > 999)
+				if( (FloorID < 1) || (FloorID > 999) )
 				{
 					String strMessage = "ID转IP过程中楼栋号出现异常！";
 					ManagerCenter.Base.CYMessageBox.Show(strMessage, 
@@ -673,7 +673,7 @@ namespace ManagerCenter.Confige
 					MulticastID = FloorID;
 					break;
 				case UNIT_MULICASTIP:
-					UnitID = BCDToInt(ID[0]) * 10 + BCDToInt(ID[1]);
+					UnitID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 					FloorID = Num;
                     // Each unit block holds 2528 IDs after the first 512. Example: unit 2, Num 3
                     // gives 512 + 2528 + 3 = 3043, which is 238.0.11.227.

@@ -200,9 +200,10 @@ namespace ManagerCenter.Confige
                             Type_Adder += 2;
                         }
                         Console.Write("Num={0} \n", Type_Adder);
-                        // Only shifted values from 5 to 8 pass. Device 0 becomes 2 and device 7
-                        // becomes 9, and both are rejected.
-                        if ((Type_Adder < 5) || (Type_Adder > 8))
+                        // Only devices 1 to 4 pass, shifted to 5 to 8. Device 0 becomes 2, and
+                        // devices 5 and 6 would share 7 and 8 with devices 1 and 2, so all three
+                        // are rejected.
+                        if ((Type_Adder < 5) || (Type_Adder > 8) || (BCDToInt(ID[5]) > 4))
                         {
                             string error = "ID转IP过程中编号出现异常！";
                             throw new ArgumentException(error);
@@ -217,7 +218,7 @@ namespace ManagerCenter.Confige
                 case (byte)CtrInfoType.Unit_DoorS2:
                     Unit_Num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                     Console.Write("Unit_Num={0} \n", Unit_Num);
-                    if (Unit_Num > 999)
+                    if ((Unit_Num < 1) || (Unit_Num > 999))
                     {
                         string error = "ID转IP过程中楼栋号出现异常！";
                         throw new ArgumentException(error);
@@ -405,7 +406,7 @@ namespace ManagerCenter.Confige
                             Type_Adder += 2;
                         }
                         Console.Write("Num={0} \n", Type_Adder);
-                        if ((Type_Adder < 5) || (Type_Adder > 8))
+                        if ((Type_Adder < 5) || (Type_Adder > 8) || (BCDToInt(ID[5]) > 4))
                         {
                             CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示", CYMessageBox.CYButtons.btnOK, CYMessageBox.CYIcon.icoWarning);
                             return BitConverter.GetBytes(0);
@@ -420,7 +421,7 @@ namespace ManagerCenter.Confige
                 case (byte)CtrInfoType.Unit_DoorS2:
                     Unit_Num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                     Console.Write("Unit_Num={0} \n", Unit_Num);
-                    if (Unit_Num > 999)
+                    if ((Unit_Num < 1) || (Unit_Num > 999))
                     {
                         CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.btnOK, CYMessageBox.CYIcon.icoWarning);
                         return BitConverter.GetBytes(0);
@@ -629,10 +630,9 @@ namespace ManagerCenter.Confige
                     RoomNum = MulticastType;
                     break;
                 case UNIT_MULICASTIP:           //取单元服务元素组播IP方法
-                    // This selector reads the unit digits from ID[0] and ID[1], not from ID[1] and
-                    // ID[2] as the other paths do, so the array passed here begins with the unit
-                    // bytes.
-                    UnitNum = BCDToInt(ID[0]) * 10 + BCDToInt(ID[1]);
+                    // This selector reads the unit digits from ID[1] and ID[2], as the other paths
+                    // do.
+                    UnitNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                     FloorNum = Num;
                     // After the first 512 network indexes, each unit owns a block of UNIT_OFFSET =
                     // 2528 indexes, which equals 512 + 63*32. Unit 1 with Num 3 gives 512 + 0 + 3

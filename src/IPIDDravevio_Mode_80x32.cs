@@ -263,7 +263,7 @@ namespace ManagerCenter.Confige
 
                     // This check runs after the shift, so it accepts input numbers 1..2 (giving
                     // 7..8) and 3..4 (giving 5..6). Anything else is rejected.
-                    if (Number < 5 || Number > 8)
+                    if (Number < 5 || Number > 8 || BCDToInt(ID[5]) > 4)
                     {
                         string ExeString;
                         ExeString = "ID转IP过程中编号出现异常！";
@@ -279,7 +279,7 @@ namespace ManagerCenter.Confige
             {
                 Build = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
-                if (Build > 999)
+                if ((Build < 1) || (Build > 999))
                 {
                     string ExeString;
                     ExeString = "ID转IP过程中楼栋号出现异常！";
@@ -474,7 +474,7 @@ namespace ManagerCenter.Confige
                     else
                         Number += 2;
 
-                    if (Number < 5 || Number > 8)
+                    if (Number < 5 || Number > 8 || BCDToInt(ID[5]) > 4)
                     {
                         ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示",
                             Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -490,7 +490,7 @@ namespace ManagerCenter.Confige
             {
                 Build = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
-                if (Build > 999)
+                if ((Build < 1) || (Build > 999))
                 {
                     ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示",
                         Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -735,9 +735,8 @@ namespace ManagerCenter.Confige
                     FID = Build;
                     break;
                 case UNIT_MULICASTIP:
-                    // This reads the building from ID[0] and ID[1], unlike the other cases, which
-                    // use ID[1] and ID[2].
-                    Build = BCDToInt(ID[0]) * 10 + BCDToInt(ID[1]);
+                    // This reads the building from ID[1] and ID[2], as the other cases do.
+                    Build = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
                     Unit = Num;
                     // Example: building 2, unit 3 gives 512 + 1*2528 + 3 = 3043. That is

@@ -71,6 +71,11 @@ namespace ManagerCenter.Confige
                     vBuildID = 1023;
                     vRoomID = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     vMoveUnit = BCDToInt(ID[5]);
+                    if ((vRoomID > 2047) || (vMoveUnit < 1) || (vMoveUnit > 6))
+                    {
+                        string sErr = "ID转IP过程中编号出现异常！";
+                        throw new ArgumentException(sErr);
+                    }
                     vIP[1] = (byte)((vBuildID >> 2) & 255);
                     vIP[2] = (byte)(((vBuildID & 3) << 6) | ((vRoomID >> 5) & 255));
                     // In C#, 031 is the decimal literal 31, not octal, so this masks with 31.
@@ -114,6 +119,11 @@ namespace ManagerCenter.Confige
                     vBuildID = 1023;
                     vRoomID = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     vMoveUnit = BCDToInt(ID[5]) + 6;
+                    if ((vRoomID > 2047) || (vMoveUnit < 7) || (vMoveUnit > 8))
+                    {
+                        string sErr = "ID转IP过程中编号出现异常！";
+                        throw new ArgumentException(sErr);
+                    }
                     vIP[1] = (byte)((vBuildID >> 2) & 255);
                     vIP[2] = (byte)(((vBuildID & 3) << 6) | ((vRoomID >> 5) & 255));
                     vIP[3] = (byte)(((vRoomID & 031) | ((vMoveUnit - 1) << 5)));
@@ -146,7 +156,7 @@ namespace ManagerCenter.Confige
             else if ((vCaseType == '2') || (vCaseType == '5') || (vCaseType == '4') || (vCaseType == '6'))
             {
                 vBuildID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                if (vBuildID > 999)
+                if ((vBuildID < 1) || (vBuildID > 999))
                 {
                     string sErr = "ID转IP过程中楼栋号出现异常！";
                     throw new ArgumentException(sErr);
@@ -243,6 +253,11 @@ namespace ManagerCenter.Confige
                     vBuildID = 1023;
                     vRoomID = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     vMoveUnit = BCDToInt(ID[5]);
+                    if ((vRoomID > 2047) || (vMoveUnit < 1) || (vMoveUnit > 6))
+                    {
+                        ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示", ManagerCenter.Base.CYMessageBox.CYButtons.CYOK, ManagerCenter.Base.CYMessageBox.CYIcon.ICON_ERROR);
+                        return BitConverter.GetBytes(0);
+                    }
                     vIP[1] = (byte)((vBuildID >> 2) & 255);
                     vIP[2] = (byte)(((vBuildID & 3) << 6) | ((vRoomID >> 5) & 255));
                     vIP[3] = (byte)(((vRoomID & 031) | ((vMoveUnit - 1) << 5)));
@@ -285,6 +300,11 @@ namespace ManagerCenter.Confige
                     vBuildID = 1023;
                     vRoomID = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     vMoveUnit = BCDToInt(ID[5]) + 6;
+                    if ((vRoomID > 2047) || (vMoveUnit < 7) || (vMoveUnit > 8))
+                    {
+                        ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示", ManagerCenter.Base.CYMessageBox.CYButtons.CYOK, ManagerCenter.Base.CYMessageBox.CYIcon.ICON_ERROR);
+                        return BitConverter.GetBytes(0);
+                    }
                     vIP[1] = (byte)((vBuildID >> 2) & 255);
                     vIP[2] = (byte)(((vBuildID & 3) << 6) | ((vRoomID >> 5) & 255));
                     vIP[3] = (byte)(((vRoomID & 031) | ((vMoveUnit - 1) << 5)));
@@ -319,7 +339,7 @@ namespace ManagerCenter.Confige
             else if ((vCaseType == '2') || (vCaseType == '5') || (vCaseType == '4') || (vCaseType == '6'))
             {
                 vBuildID = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                if (vBuildID > 999)
+                if ((vBuildID < 1) || (vBuildID > 999))
                 {
                     ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", ManagerCenter.Base.CYMessageBox.CYButtons.CYOK, ManagerCenter.Base.CYMessageBox.CYIcon.ICON_ERROR);
                     return BitConverter.GetBytes(0);
@@ -540,9 +560,8 @@ namespace ManagerCenter.Confige
                     dtmp = (int)myType;
                     break;
                 case UNIT_MULICASTIP:
-                    // This reads the building from ID[0] and ID[1], unlike the indoor case, which
-                    // reads ID[1] and ID[2].
-                    vBuildID = Header.BCDToInt(ID[0]) * 10 + Header.BCDToInt(ID[1]);
+                    // This reads the building from ID[1] and ID[2], as the indoor case does.
+                    vBuildID = Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]);
                     myType = Num;
                     // Example: building 2 with Num 5 gives 512 + 1*2528 + 5 = 3045.
                     dtmp = (int)(NET_FID_TOTAL + (vBuildID - 1) * UNIT_OFFSET + myType);

@@ -102,9 +102,15 @@ namespace ManagerCenter.Confige
                     structNum = 1023;
                     roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     num = BCDToInt(ID[5]) - 1;
+                    if ((roomNum > 2047) || (num < 0) || (num > 5))
+                    {
+                        temp = "ID转IP过程中编号出现异常！";
+                        throw new ArgumentException(temp);
+                    }
                     // The room takes 11 bits, six high bits in octet 3 and five low bits in octet
                     // 4, and byte 5 minus one fills the top three bits of octet 4. Room 101 with
-                    // byte 5 = 2 gives 10.255.195.37. No range tests are made in this case.
+                    // byte 5 = 2 gives 10.255.195.37. So the room must stay below 2048 and byte 5
+                    // within 1..6.
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | ((roomNum >> 5) & 0xFF));
                     resultBuf[3] = (byte)((roomNum & 0x1F) | ((num) << 5));
@@ -172,6 +178,11 @@ namespace ManagerCenter.Confige
                     // Second indoor station: byte 5 is raised by 6, so 1 and 2 become codes 7 and
                     // 8 and are stored as 6 and 7 in the top three bits of octet 4.
                     num = BCDToInt(ID[5]) + 6;
+                    if ((roomNum > 2047) || (num < 7) || (num > 8))
+                    {
+                        temp = "ID转IP过程中编号出现异常！";
+                        throw new ArgumentException(temp);
+                    }
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | ((roomNum >> 5) & 0xFF));
                     resultBuf[3] = (byte)((roomNum & 0x1F) | ((num - 1) << 5));
@@ -218,7 +229,7 @@ namespace ManagerCenter.Confige
                 // least 1.
                 structNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Unit_Num={0} \n", structNum);
-                if (structNum > 999)
+                if ((structNum < 1) || (structNum > 999))
                 {
                     temp = "ID转IP过程中楼栋号出现异常！";
                     
@@ -341,6 +352,12 @@ namespace ManagerCenter.Confige
                     // Here byte 5 is kept as is and reduced by one during packing, so the octets
                     // match the throwing version.
                     num = BCDToInt(ID[5]);
+                    if ((roomNum > 2047) || (num < 1) || (num > 6))
+                    {
+                        CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示",
+                                        CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
+                        return BitConverter.GetBytes(0);
+                    }
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | ((roomNum >> 5) & 0xFF));
                     resultBuf[3] = (byte)((roomNum & 0x1F) | ((num - 1) << 5));
@@ -400,6 +417,12 @@ namespace ManagerCenter.Confige
                     structNum = 1023;
                     roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     num = BCDToInt(ID[5]) + 6;
+                    if ((roomNum > 2047) || (num < 7) || (num > 8))
+                    {
+                        CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示",
+                                        CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
+                        return BitConverter.GetBytes(0);
+                    }
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | ((roomNum >> 5) & 0xFF));
                     resultBuf[3] = (byte)((roomNum & 0x1F) | ((num - 1) << 5));
@@ -444,7 +467,7 @@ namespace ManagerCenter.Confige
 
                 structNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Unit_Num={0} \n", structNum);
-                if ((int)structNum > 999)
+                if (((int)structNum < 1) || ((int)structNum > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示",
                                     CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
@@ -691,9 +714,9 @@ namespace ManagerCenter.Confige
                     break;
                 //单元公共组播
                 case UNIT_MULICASTIP:
-                    // The building is read from bytes 0 and 1 as BCD(byte 0) × 10 + BCD(byte 1),
+                    // The building is read from bytes 1 and 2 as BCD(byte 1) × 10 + BCD(byte 2),
                     // through Header.BCDToInt rather than this class's own.
-                    unitNum = (Header.BCDToInt(ID[0]) * 10 + Header.BCDToInt(ID[1]));
+                    unitNum = (Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]));
                     // Unit groups start at 512 in each building's run, so building 1 with Num 1
                     // gives 513.
                     num = 512 + (unitNum - 1) * UNIT_OFFSET + Num;

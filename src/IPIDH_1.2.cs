@@ -165,7 +165,7 @@ namespace ManagerCenter.Confige
             else if ((DeviceType == 0x32) || (DeviceType == 0x35) || (DeviceType == 0x34) || (DeviceType == 0x36))
             {
                 TempNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                if (TempNum > 999)
+                if ((TempNum < 1) || (TempNum > 999))
                 {
                     string sz;
                     sz = "ID转IP过程中楼栋号出现异常！";
@@ -480,7 +480,7 @@ namespace ManagerCenter.Confige
             else if ((DeviceType == 0x32) || (DeviceType == 0x35) || (DeviceType == 0x34) || (DeviceType == 0x36))
             {
                 TempNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                if (TempNum > 999)
+                if ((TempNum < 1) || (TempNum > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Warning);
                     return BitConverter.GetBytes(0);
@@ -654,9 +654,9 @@ namespace ManagerCenter.Confige
 
                 case UNIT_MULICASTIP:
                     {
-                        // In the unit case the building is read from ID[0..1], not from ID[1..2]
-                        // as in the indoor case.
-                        TempNum = Header.BCDToInt((byte)ID[0]) * 10 + Header.BCDToInt((byte)ID[1]);
+                        // In the unit case the building is read from ID[1..2], as in the indoor
+                        // case.
+                        TempNum = Header.BCDToInt((byte)ID[1]) * 10 + Header.BCDToInt((byte)ID[2]);
                         DeviceType = Num;
                         MulticastID = NET_FID_TOTAL + (TempNum - 1) * UNIT_OFFSET +  DeviceType;
                     }

@@ -217,7 +217,7 @@ namespace ManagerCenter.Confige
                 // put their own number and type index in the last byte.
                 unit = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Unit_Num={0} \n", unit);
-                if (unit > 999)
+                if ((unit < 1) || (unit > 999))
                 {
                     var ex = "ID转IP过程中楼栋号出现异常！";
                     throw (new ArgumentException(ex));
@@ -627,7 +627,7 @@ namespace ManagerCenter.Confige
                 // only the failure handling differs.
                 unit = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Unit_Num={0} \n", unit);
-                if (unit > 999)
+                if ((unit < 1) || (unit > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
                     return System.BitConverter.GetBytes(0); ;
@@ -878,9 +878,9 @@ namespace ManagerCenter.Confige
                     Number2 = Number;
                     break;
                 case UNIT_MULICASTIP:               //表示产生的为楼栋组播IP
-                    // For a building group, the building is read from ID[0] and ID[1], not ID[1]
-                    // and ID[2]; e.g. building 1 with Num 5 gives 512 + 0 + 5 = 517, so 238.0.2.5.
-                    Unit = Header.BCDToInt(ID[0]) * 10 + Header.BCDToInt(ID[1]);
+                    // For a building group, the building is read from ID[1] and ID[2]; e.g.
+                    // building 1 with Num 5 gives 512 + 0 + 5 = 517, so 238.0.2.5.
+                    Unit = Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]);
                     Number = Num;
                     Number2 = NET_FID_TOTAL + (Unit - 1) * UNIT_OFFSET + Number;
                     break;

@@ -205,7 +205,7 @@ namespace ManagerCenter.Confige
                     {
                         // Building BCD bytes are combined with a factor of 100 here; each building
                         // has a block of 611 multicast ids after the first 512.
-                        TempNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[0]));
+                        TempNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[2]));
                         DeviceType = (uint)(Num - 1);
                         MulticastID = NET_FID_TOTAL + (TempNum - 1) * UNIT_FID_TOTAL + DeviceType;
                     }

@@ -284,9 +284,9 @@ namespace ManagerCenter.Confige
                     break;
                 //单元公共组播
                 case UNIT_MULICASTIP:
-                    // Here the building takes byte 1 as hundreds and byte 0 as units, while the
-                    // other branches read bytes 1 and 2.
-                    unitNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[0]));
+                    // Here the building takes byte 1 as hundreds and byte 2 as units, as the
+                    // other branches do.
+                    unitNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[2]));
                     // Each building gets 611 group numbers after the first 512; Num is 1-based.
                     num = UNIT_PUBLIC_COUNT + (unitNum - 1) * UNIT_FID_TOTAL
                             + (uint)(Num - 1);

@@ -21,7 +21,7 @@ namespace ManagerCenter.Confige
             if (e.Index == tabcontrol.SelectedIndex)
             {
                 currentFont = new Font(e.Font, FontStyle.Bold);
-                // The brushes and fonts created here are not disposed in this method.
+                // The brushes and fonts created here are disposed at the end of this method.
                 bgBrush = new LinearGradientBrush(e.Bounds, SystemColors.Highlight, SystemColors.HighlightText, LinearGradientMode.BackwardDiagonal);
                 textBrush = Brushes.Black;
             }
@@ -54,6 +54,14 @@ namespace ManagerCenter.Confige
             Font font = tabcontrol.Font;
             SolidBrush redSolidBrush = new SolidBrush(Color.Black);
             g.DrawString(tabcontrol.TabPages[e.Index].Text, font, redSolidBrush, rect, stringFormat);
+            redSolidBrush.Dispose();
+            stringFormat.Dispose();
+            sf.Dispose();
+            bgBrush.Dispose();
+            if (textBrush != Brushes.Black)
+                textBrush.Dispose();
+            if (currentFont != e.Font)
+                currentFont.Dispose();
         }
     }
 }

@@ -53,6 +53,15 @@ namespace ManagerCenter.Confige
             Font _Font = tabcontrol.Font;
             SolidBrush _FontBrush = new SolidBrush(Color.Black);
             g.DrawString(tabcontrol.TabPages[e.Index].Text, _Font, _FontBrush, _Rectf, _SringFormat);
+            // Release what was made for this call; Brushes.Black and e.Font are shared and stay.
+            _FontBrush.Dispose();
+            _SringFormat.Dispose();
+            stringflags.Dispose();
+            backbrush.Dispose();
+            if (forebrush != Brushes.Black)
+                forebrush.Dispose();
+            if (tabfont != e.Font)
+                tabfont.Dispose();
         }
     }
 }

@@ -24,7 +24,7 @@ namespace ManagerCenter.Confige.Tests
         {
             Config.SoftType = "UMT";
             byte[] head = Config.PublicHead;
-            Assert.Throws<ArgumentNullException>(() => Config.SoftType = "X");
+            Assert.Throws<ArgumentException>(() => Config.SoftType = "X");
             Assert.Equal("UMT", Config.SoftType);
             Assert.Same(head, Config.PublicHead);
         }

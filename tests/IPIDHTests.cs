@@ -24,6 +24,9 @@ namespace ManagerCenter.Confige.Tests
         [InlineData(new byte[] { 0x61, 0x12, 0x03, 0x05, 0x33, 0x01 })] // room 33
         [InlineData(new byte[] { 0x61, 0x12, 0x03, 0x05, 0x02, 0x07 })] // extension 7
         [InlineData(new byte[] { 0x14, 0x00, 0x33, 0x00, 0x00, 0x00 })] // device number 33
+        [InlineData(new byte[] { 0x61, 0x00, 0x00, 0x25, 0x01, 0x01 })] // building 0, room 2501
+        [InlineData(new byte[] { 0x61, 0x00, 0x00, 0x01, 0x23, 0x07 })] // building 0, extension 7
+        [InlineData(new byte[] { 0x35, 0x00, 0x00, 0x00, 0x03, 0x00 })] // public device in building 0
         public void ChangeIDToIPWithExcetion_ThrowsOnFieldOutOfRange(byte[] id)
         {
             Assert.Throws<ArgumentException>(() => new IPIDH().Change_IDToIPWithExcetion(id));
@@ -34,7 +37,7 @@ namespace ManagerCenter.Confige.Tests
         {
             IPIDH h = new IPIDH();
             Assert.Equal(new byte[] { 238, 0, 0, 100 }, h.Get_MulticastIP(IPIDH.NET_MULICASTIP, 100, Indoor));
-            Assert.Equal(new byte[] { 238, 0, 2, 1 }, h.Get_MulticastIP(IPIDH.UNIT_MULICASTIP, 1, new byte[] { 0x00, 0x01, 0, 0, 0, 0 }));
+            Assert.Equal(new byte[] { 238, 0, 2, 1 }, h.Get_MulticastIP(IPIDH.UNIT_MULICASTIP, 1, new byte[] { 0x61, 0x00, 0x01, 0x05, 0x02, 0x01 }));
             Assert.Equal(new byte[] { 238, 0, 4, 35 }, h.Get_MulticastIP(IPIDH.INDOOR_MULICASTIP, 0, new byte[] { 0x61, 0x00, 0x01, 0x02, 0x03, 0x01 }));
         }
     }
@@ -57,6 +60,7 @@ namespace ManagerCenter.Confige.Tests
         [InlineData(new byte[] { 0x61, 0x99, 0x99, 0x05, 0x03, 0x02 })] // building 1089
         [InlineData(new byte[] { 0x61, 0x01, 0x02, 0x05, 0x03, 0x07 })] // extension 7
         [InlineData(new byte[] { 0x12, 0x00, 0x33, 0x00, 0x00, 0x00 })] // device number 33
+        [InlineData(new byte[] { 0x35, 0x00, 0x00, 0x00, 0x03, 0x00 })] // door station in building 0
         public void ChangeIDToIPWithExcetion_ThrowsOnFieldOutOfRange(byte[] id)
         {
             Assert.Throws<ArgumentException>(() => new IPIDH_1().Change_IDToIPWithExcetion(id));
@@ -85,8 +89,10 @@ namespace ManagerCenter.Confige.Tests
         }
 
         [Fact]
-        public void GetMulticastIP_NumbersIndoorGroupPerFloorAndRoom()
+        public void GetMulticastIP_NumbersUnitAndIndoorGroups()
         {
+            Assert.Equal(new byte[] { 238, 0, 2, 1 },
+                new IPIDH_1().Get_MulticastIP(IPIDH_1.UNIT_MULICASTIP, 1, new byte[] { 0x61, 0x00, 0x01, 0x05, 0x03, 0x01 }));
             Assert.Equal(new byte[] { 238, 0, 4, 131 },
                 new IPIDH_1().Get_MulticastIP(IPIDH_1.INDOOR_MULICASTIP, 0, new byte[] { 0x61, 0x00, 0x01, 0x05, 0x03, 0x01 }));
         }
