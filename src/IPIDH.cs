@@ -73,11 +73,9 @@ namespace ManagerCenter.Confige
             byte[] resultBuf = new byte[4];
             // The first octet is always 10.
             resultBuf[0] = 10;
-            devType = (int)ID[0];
+            devType = ID[0];
 
             int structNum, floorNum, roomNum;
-            //返回错误
-            string temp;
 
 
             // Indoor phone. The building is BCD(byte 1) × 10 + BCD(byte 2), so 0x12 0x03 gives
@@ -90,8 +88,7 @@ namespace ManagerCenter.Confige
                 //增加对楼栋号越界的检查,楼栋号的范围在00-人999
                 if (structNum > 999)
                 {
-                    temp="ID转IP过程中楼栋号出现异常！";
-                    throw   new   ArgumentException(temp);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
 
                 //如果为0号楼栋，则表示此室内机配置为医院分机
@@ -104,8 +101,7 @@ namespace ManagerCenter.Confige
                     num = BCDToInt(ID[5]) - 1;
                     if ((roomNum > 2047) || (num < 0) || (num > 5))
                     {
-                        temp = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     // The room takes 11 bits, six high bits in octet 3 and five low bits in octet
                     // 4, and byte 5 minus one fills the top three bits of octet 4. Room 101 with
@@ -125,8 +121,7 @@ namespace ManagerCenter.Confige
                     //增加对楼层越界的检查,楼层的范围在00-人63
                     if ((floorNum < 1) || (floorNum > FLOORNUMMAX))
                     {
-                        temp = "ID转IP过程中单元号出现异常！";                     
-                         throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
 
                     roomNum = BCDToInt(ID[4]);
@@ -134,9 +129,7 @@ namespace ManagerCenter.Confige
 
                     if ((roomNum < 1) || (roomNum > ROOMNUMMAX))
                     {
-                        temp = "ID转IP过程中房号出现异常！";
-                        
-                         throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
                     num = BCDToInt(ID[5]);
                     Console.Write("Num={0} \n", num);
@@ -145,9 +138,7 @@ namespace ManagerCenter.Confige
                     // field are left for second indoor stations.
                     if ((num < 1) || (num > 6))
                     {
-                        temp = "ID转IP过程中编号出现异常！";
-                      
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
         
                     }
 
@@ -166,9 +157,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Unit_Num={0} \n", structNum);
                 if (structNum > 999)
                 {
-                    temp = "ID转IP过程中楼栋号出现异常！";
- 
-                    throw new ArgumentException(temp);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
                 //如果为0号楼栋，则表示此室内机配置为医院分机
                 if (structNum == 0)
@@ -180,8 +169,7 @@ namespace ManagerCenter.Confige
                     num = BCDToInt(ID[5]) + 6;
                     if ((roomNum > 2047) || (num < 7) || (num > 8))
                     {
-                        temp = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | ((roomNum >> 5) & 0xFF));
@@ -194,25 +182,20 @@ namespace ManagerCenter.Confige
                     //增加对楼层越界的检查,楼层的范围在00-人63
                     if ((floorNum < 1) || (floorNum > FLOORNUMMAX))
                     {
-                        temp = "ID转IP过程中单元号出现异常！";
-                        
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
                     roomNum = BCDToInt(ID[4]);
                     Console.Write("Room_Num={0} \n", roomNum);
                     if ((roomNum < 1) || (roomNum > ROOMNUMMAX))
                     {
-                        temp = "ID转IP过程中房号出现异常！";
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
                     // Only byte 5 values 1 and 2 pass the 7–8 test below.
                     num = BCDToInt(ID[5]) + 6;
                     Console.Write("Num={0} \n", num);
                     if ((num < 7) || (num > 8))
                     {
-                        temp = "ID转IP过程中编号出现异常！";
-                        
-                        throw new ArgumentException(temp);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                     resultBuf[2] = (byte)(((structNum & 3) << 6) | floorNum);
@@ -231,9 +214,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Unit_Num={0} \n", structNum);
                 if ((structNum < 1) || (structNum > 999))
                 {
-                    temp = "ID转IP过程中楼栋号出现异常！";
-                    
-                    throw new ArgumentException(temp);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
 
                 // The device index runs 1–32 and is stored minus one in the top five bits of octet
@@ -243,9 +224,7 @@ namespace ManagerCenter.Confige
 
                 if ((roomNum < 1) || (roomNum > ROOMNUMMAX))
                 {
-                    temp = "ID转IP过程中编号出现异常！";
-                    
-                    throw new ArgumentException(temp);
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
 
                 }
 
@@ -280,9 +259,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Num={0} \n", roomNum);
                 if ((roomNum < 1) || (roomNum > ROOMNUMMAX))
                 {
-                    temp = "ID转IP过程中编号出现异常！";
-                    
-                    throw new ArgumentException(temp);
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
                 }
 
                 floorNum = 0;
@@ -309,7 +286,7 @@ namespace ManagerCenter.Confige
                         floorNum = 5;
                         break;
                 }
-                resultBuf[1] = (byte)(0);
+                resultBuf[1] = 0;
                 resultBuf[2] = (byte)(floorNum);
                 resultBuf[3] = (byte)(roomNum);
             }
@@ -323,11 +300,11 @@ namespace ManagerCenter.Confige
             // failed test shows an error box and returns BitConverter.GetBytes(0), four zero
             // bytes, instead of throwing.
             int devType;
-            int unitNumber=0;
+            int devCode = 0;
             int structNum, floorNum, roomNum, num;
             byte[] resultBuf = new byte[4];
             resultBuf[0] = 10;
-            devType = (int)ID[0];
+            devType = ID[0];
 
             if (devType == 97)
             {//ID机非呼叫机时：用ID机区号区分地址段，区号只有01、00两种形式					
@@ -467,7 +444,7 @@ namespace ManagerCenter.Confige
 
                 structNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Unit_Num={0} \n", structNum);
-                if (((int)structNum < 1) || ((int)structNum > 999))
+                if ((structNum < 1) || (structNum > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示",
                                     CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
@@ -485,25 +462,25 @@ namespace ManagerCenter.Confige
 
                 }
 
-                // Types not listed keep unitNumber at its initial 0, the same code as type 50.
+                // Types not listed keep devCode at its initial 0, the same code as type 50.
                 switch (devType)
                 {
                     case 0x32:
-                        unitNumber = 0;
+                        devCode = 0;
                         break;
                     case 0x35:
-                        unitNumber = 1;
+                        devCode = 1;
                         break;
                     case 0x34:
-                        unitNumber = 2;
+                        devCode = 2;
                         break;
                     case 0x36:
-                        unitNumber = 3;
+                        devCode = 3;
                         break;
                 }
                 resultBuf[1] = (byte)(structNum >> 2 & 0xFF);
                 resultBuf[2] = (byte)((structNum & 3) << 6);
-                resultBuf[3] = (byte)(((roomNum - 1) << 3) | (unitNumber));
+                resultBuf[3] = (byte)(((roomNum - 1) << 3) | (devCode));
             }
             else
             {//系统设备		
@@ -521,26 +498,26 @@ namespace ManagerCenter.Confige
                 switch (devType)
                 {
                     case 0x11:
-                        unitNumber = 0;
+                        devCode = 0;
                         break;
                     case 0x12:
-                        unitNumber = 1;
+                        devCode = 1;
                         break;
                     case 0x13:
-                        unitNumber = 2;
+                        devCode = 2;
                         break;
                     case 0x15:
-                        unitNumber = 3;
+                        devCode = 3;
                         break;
                     case 0x14:
-                        unitNumber = 4;
+                        devCode = 4;
                         break;
                     case 0x16:
-                        unitNumber = 5;
+                        devCode = 5;
                         break;
                 }
-                resultBuf[1] = (byte)(0);
-                resultBuf[2] = (byte)(unitNumber);
+                resultBuf[1] = 0;
+                resultBuf[2] = (byte)(devCode);
                 resultBuf[3] = (byte)(roomNum);
             }
             return resultBuf;
@@ -551,24 +528,24 @@ namespace ManagerCenter.Confige
             // Reverses the packing, with the building field choosing the case: 0 for system
             // devices, 1023 for building-0 indoor units, and otherwise public devices or indoor
             // units depending on the low six bits of octet 3.
-            int  tempDev;
-            int  tempStruct;
-            int  tempTemp;
+            int  devNum;
+            int  structNum;
+            int  num;
             byte[] resultBuf = new byte[6];
             // Writes 10 into the caller's array; the first octet plays no part in decoding.
             IP[0] = 10;
 
 
-            tempStruct = IP[1];
-            tempStruct <<= 2;
-            tempStruct += ((IP[2] & 192) >> 6);
+            structNum = IP[1];
+            structNum <<= 2;
+            structNum += ((IP[2] & 192) >> 6);
 
             
-            if (tempStruct == 0)
+            if (structNum == 0)
             {//系统设备
-                tempTemp = IP[3];
+                num = IP[3];
                 // Inverse of the system-device code table; codes above 5 leave the type byte at 0.
-                switch ((int)(IP[2] & 0x3F))
+                switch (IP[2] & 0x3F)
                 {
                     case 0:
                         resultBuf[0] = 0x11;
@@ -591,27 +568,25 @@ namespace ManagerCenter.Confige
                 }
                 // The index goes out as BCD hundreds and units, so an octet 4 of 7 gives ID bytes
                 // 0x00 and 0x07.
-                short temp = (short)(tempTemp / 100);
-                short temp2 = (short)(tempTemp % 100);
-                resultBuf[1] = (byte)IntToBCD(temp);
-                resultBuf[2] = (byte)(IntToBCD(temp2));
+                resultBuf[1] = (byte)IntToBCD((short)(num / 100));
+                resultBuf[2] = (byte)IntToBCD((short)(num % 100));
                 resultBuf[3] = 0;	//2
                 resultBuf[4] = 0;	//2
                 resultBuf[5] = 0;	//1
 
             }
             //室内机和二次分机
-            else if (tempStruct == 1023)
+            else if (structNum == 1023)
             {      
-                int y = IP[2] & 0x3F;
-                y <<= 5;
-                y += (IP[3] & 0x1F);
-                tempTemp = (byte)((((IP[3]) & 0xE0) >> 5) + 1);
+                int roomNum = IP[2] & 0x3F;
+                roomNum <<= 5;
+                roomNum += (IP[3] & 0x1F);
+                num = ((IP[3] & 0xE0) >> 5) + 1;
                 resultBuf[1] = 0;	//2
                 resultBuf[2] = 0;	//2
-                resultBuf[3] = (byte)IntToBCD((short)(y / 100));	//2
-                resultBuf[4] = (byte)IntToBCD((short)(y % 100));	//2
-                resultBuf[5] = (byte)IntToBCD((short)tempTemp);	//1
+                resultBuf[3] = (byte)IntToBCD((short)(roomNum / 100));	//2
+                resultBuf[4] = (byte)IntToBCD((short)(roomNum % 100));	//2
+                resultBuf[5] = (byte)IntToBCD((short)num);	//1
                 // Extensions 7 and 8 come back as type 0x62 with byte 5 of 1 or 2, and 1–6 stay
                 // type 0x61; the test works on the BCD byte, which equals the number for 1 to 8.
                 if (resultBuf[5] > 6)
@@ -627,13 +602,13 @@ namespace ManagerCenter.Confige
             }
             else
             {		
-                int x = IP[2] & 0x3F;
-                if (x == 0)
+                int floorNum = IP[2] & 0x3F;
+                if (floorNum == 0)
                 {	//公共设备，门口机、梯控、卡机
-                    tempDev = IP[3] & 0x7;
-                    tempTemp = (byte)((((IP[3]) & 0xF8) >> 3) + 1);
+                    devNum = IP[3] & 0x7;
+                    num = ((IP[3] & 0xF8) >> 3) + 1;
                     // Inverse of the public-device code table; codes 4–7 leave the type byte at 0.
-                    switch (tempDev)
+                    switch (devNum)
                     {
                         case 0:
                             resultBuf[0] = 0x32;
@@ -650,38 +625,30 @@ namespace ManagerCenter.Confige
                     }
                     // The building is split into tens and units to match the × 10 used when
                     // packing, so 123 gives 0x12 and 0x03.
-                    short temp = (short)(tempStruct / 10);
-                    short temp2 = (short)(tempStruct % 10);
-                    short temp3 = (short)(tempTemp / 100);
-                    short temp4 = (short)(tempTemp % 100);
-                    resultBuf[1] = (byte)IntToBCD(temp);
-                    resultBuf[2] = (byte)IntToBCD(temp2);
-                    resultBuf[3] = (byte)IntToBCD(temp3);
-                    resultBuf[4] = (byte)IntToBCD(temp4);
+                    resultBuf[1] = (byte)IntToBCD((short)(structNum / 10));
+                    resultBuf[2] = (byte)IntToBCD((short)(structNum % 10));
+                    resultBuf[3] = (byte)IntToBCD((short)(num / 100));
+                    resultBuf[4] = (byte)IntToBCD((short)(num % 100));
                     resultBuf[5] = 0;
                 }
                 //室内机和二次分机
                 else
                 {
-                    tempTemp = (IP[3] & 0x1F) + 1;
-                    tempDev = (byte)((((IP[3]) & 0xE0) >> 5) + 1);
+                    num = (IP[3] & 0x1F) + 1;
+                    devNum = ((IP[3] & 0xE0) >> 5) + 1;
+                    resultBuf[1] = (byte)IntToBCD((short)(structNum / 10));
+                    resultBuf[2] = (byte)IntToBCD((short)(structNum % 10));
+                    resultBuf[3] = (byte)IntToBCD((short)floorNum);	//2
+                    resultBuf[4] = (byte)IntToBCD((short)num);	//2
+                    resultBuf[5] = (byte)IntToBCD((short)devNum);	//1
+                    if (resultBuf[5] > 6)
                     {
-                        short temp = (short)(tempStruct / 10);
-                        short temp2 = (short)(tempStruct % 10);
-                        resultBuf[1] = (byte)IntToBCD(temp);
-                        resultBuf[2] = (byte)IntToBCD(temp2);
-                        resultBuf[3] = (byte)IntToBCD((short)x);	//2
-                        resultBuf[4] = (byte)IntToBCD((short)tempTemp);	//2
-                        resultBuf[5] = (byte)IntToBCD((short)tempDev);	//1
-                        if (resultBuf[5] > 6)
-                        {
-                            resultBuf[5] -= 6;
-                            resultBuf[0] = 0x62;
-                        }
-                        else
-                        {
-                            resultBuf[0] = 0x61;
-                        }
+                        resultBuf[5] -= 6;
+                        resultBuf[0] = 0x62;
+                    }
+                    else
+                    {
+                        resultBuf[0] = 0x61;
                     }
                 }
             }
@@ -708,9 +675,8 @@ namespace ManagerCenter.Confige
                //网络公共组播	用户编号1开始 
                 case NET_MULICASTIP:
                    //如在同一区内，对于不同的楼栋和单元，公共组播IP可能不变。
-                    unitNum = Num;
                     // Num is used as is here, not reduced by one.
-                    num = unitNum;
+                    num = Num;
                     break;
                 //单元公共组播
                 case UNIT_MULICASTIP:
@@ -719,7 +685,7 @@ namespace ManagerCenter.Confige
                     unitNum = (Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]));
                     // Unit groups start at 512 in each building's run, so building 1 with Num 1
                     // gives 513.
-                    num = 512 + (unitNum - 1) * UNIT_OFFSET + Num;
+                    num = NET_FID_TOTAL + (unitNum - 1) * UNIT_OFFSET + Num;
                     break;
                //单位内广播
                 case INDOOR_MULICASTIP:
@@ -730,8 +696,8 @@ namespace ManagerCenter.Confige
                     {
                         //如果楼栋号为0x00 00时，那么在组播地址计算中将取1023
                         unitNum = 0x3FF;
-                        int tmpUnitNum = Header.BCDToInt(ID[3]) * 100 + Header.BCDToInt(ID[4]);
-                        num = 1024  + (unitNum - 1) * UNIT_OFFSET + tmpUnitNum ;
+                        int roomNum = Header.BCDToInt(ID[3]) * 100 + Header.BCDToInt(ID[4]);
+                        num = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (unitNum - 1) * UNIT_OFFSET + roomNum;
                     }
                     else
                     {
@@ -753,7 +719,7 @@ namespace ManagerCenter.Confige
                         }
                         // Example: building 1, floor 2, room 3 give 1024 + 0 + 32 + 3 = 1059, so
                         // 238.0.4.35.
-                        num = (1024 + (unitNum - 1) * UNIT_OFFSET
+                        num = (NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (unitNum - 1) * UNIT_OFFSET
                             + (FloorNum - 1) * ROOMNUMMAX + RoomNum);
                     }
                     break;
