@@ -81,7 +81,7 @@ namespace ManagerCenter.Confige
         public byte[] Change_IDToIPWithExcetion(byte[] ID)
         {
             Int32 equip;
-            int k = 0;
+            int devCode = 0;
             Int32 num;
             Int32 unit;
             Int32 floor;
@@ -102,8 +102,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Unit_Num={0} \n", unit);
                 if (unit > 999)
                 {
-                    var ex = "ID转IP过程中楼栋号出现异常！";
-                    throw (new ArgumentException(ex));
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
 
                 }
                 // Building 0 is stored as 1023 (all ten bits set) so that Change_IPToID can tell
@@ -111,14 +110,14 @@ namespace ManagerCenter.Confige
                 if (unit == 0)
                 {
                     unit = 1023;
-                    int ww = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
-                    int ee = BCDToInt(ID[5]);
+                    roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    num = BCDToInt(ID[5]);
                     IP[1] = Convert.ToByte(unit >> 2 & 0xff);
-                    // Since & binds tighter than |, this is 0xC0 | ((ww >> 5) & 0xff); ww's upper
-                    // bits fill the floor field and its low five bits go to IP[3], e.g. ww 101
-                    // gives IP[2] 195 and IP[3] 5.
-                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | ww >> 5 & 0xff);
-                    IP[3] = (byte)(ww & 31 | (ee - 1) << 5);
+                    // Since & binds tighter than |, this is 0xC0 | ((roomNum >> 5) & 0xff); the
+                    // room's upper bits fill the floor field and its low five bits go to IP[3],
+                    // e.g. room 101 gives IP[2] 195 and IP[3] 5.
+                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | roomNum >> 5 & 0xff);
+                    IP[3] = (byte)(roomNum & 31 | (num - 1) << 5);
                 }
                 else
                 {
@@ -130,16 +129,14 @@ namespace ManagerCenter.Confige
                     if (floor < 1 || floor > FLOORNUMMAX)
                     {
 
-                        var ex = "ID转IP过程中单元号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
 
                     roomNum = BCDToInt(ID[4]);
                     Console.Write("Room_Num={0} \n", roomNum);
                     if (roomNum < 1 || roomNum > ROOMNUMMAX)
                     {
-                        var ex = "ID转IP过程中房号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
 
                     num = BCDToInt(ID[5]);
@@ -148,8 +145,7 @@ namespace ManagerCenter.Confige
                     // for the main indoor unit branch.
                     if (num < 1 || num > 6)
                     {
-                        var ex = "ID转IP过程中编号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     // Example: building 12, floor 5, room 3, device 2 gives 12 >> 2 = 3, (0 << 6)
                     // | 5 = 5 and (1 << 5) | 2 = 34, so 10.3.5.34.
@@ -164,19 +160,18 @@ namespace ManagerCenter.Confige
                 Console.Write("Unit_Num={0} \n", unit);
                 if (unit > 999)
                 {
-                    var ex = "ID转IP过程中楼栋号出现异常！";
-                    throw (new ArgumentException(ex));
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
                 if (unit == 0)
                 {
                     unit = 1023;
-                    int ww = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     // The device number is shifted up by 6, so ID[5] values 1 and 2 land on 7 and
                     // 8 and never collide with indoor unit numbers.
-                    int ee = BCDToInt(ID[5]) + 6;
+                    num = BCDToInt(ID[5]) + 6;
                     IP[1] = Convert.ToByte(unit >> 2 & 0xff);
-                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | ww >> 5 & 0xff);
-                    IP[3] = (byte)(ww & 31 | (ee - 1) << 5);
+                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | roomNum >> 5 & 0xff);
+                    IP[3] = (byte)(roomNum & 31 | (num - 1) << 5);
                 }
                 else
                 {
@@ -185,16 +180,14 @@ namespace ManagerCenter.Confige
                     Console.Write("Floor_Num={0} \n", floor);
                     if (floor < 1 || floor > FLOORNUMMAX)
                     {
-                        var ex = "ID转IP过程中单元号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
 
                     roomNum = BCDToInt(ID[4]);
                     Console.Write("Room_Num={0} \n", roomNum);
                     if (roomNum < 1 || roomNum > ROOMNUMMAX)
                     {
-                        var ex = "ID转IP过程中房号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
 
                     num = BCDToInt(ID[5]) + 6;
@@ -203,8 +196,7 @@ namespace ManagerCenter.Confige
                     // three bits.
                     if (num < 7 || num > 8)
                     {
-                        var ex = "ID转IP过程中编号出现异常！";
-                        throw (new ArgumentException(ex));
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     IP[1] = Convert.ToByte(unit >> 2 & 0xff);
                     IP[2] = Convert.ToByte((unit & 0x03) << 6 | floor);
@@ -219,8 +211,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Unit_Num={0} \n", unit);
                 if ((unit < 1) || (unit > 999))
                 {
-                    var ex = "ID转IP过程中楼栋号出现异常！";
-                    throw (new ArgumentException(ex));
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
 
 
@@ -231,8 +222,7 @@ namespace ManagerCenter.Confige
                 Console.Write("Num={0} \n", num);
                 if (num < 1 || num > ROOMNUMMAX)
                 {
-                    var ex = "ID转IP过程中编号出现异常！";
-                    throw (new ArgumentException(ex));
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
                 }
 
 
@@ -241,16 +231,16 @@ namespace ManagerCenter.Confige
                 switch (equip)
                 {
                     case '2':
-                        k = 0;
+                        devCode = 0;
                         break;
                     case '5':
-                        k = 1;
+                        devCode = 1;
                         break;
                     case '4':
-                        k = 2;
+                        devCode = 2;
                         break;
                     case '6':
-                        k = 3;
+                        devCode = 3;
                         break;
                 }
 
@@ -258,45 +248,44 @@ namespace ManagerCenter.Confige
                 IP[2] = Convert.ToByte((unit & 0x03) << 6);
                 // Example: building 12, type '5', number 3 gives IP[2] 0 and IP[3] (2 << 3) | 1 =
                 // 17, so 10.3.0.17.
-                IP[3] = Convert.ToByte(((num - 1) << 3) | k);
+                IP[3] = Convert.ToByte(((num - 1) << 3) | devCode);
             }
             else
             {
                 // Every other ID[0] value lands here: the number comes from ID[1] and ID[2], and a
-                // type code outside the switch leaves k at 0.
+                // type code outside the switch leaves devCode at 0.
                 num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Num={0} \n", num);
                 if (num < 1 || num > ROOMNUMMAX)
                 {
-                    var ex = "ID转IP过程中编号出现异常！";
-                    throw (new ArgumentException(ex));
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
                 }
 
                 switch (equip)
                 {
                     case 0x11:
-                        k = 0;
+                        devCode = 0;
                         break;
                     case 0x12:
-                        k = 1;
+                        devCode = 1;
                         break;
                     case 0x13:
-                        k = 2;
+                        devCode = 2;
                         break;
                     case 0x15:
-                        k = 3;
+                        devCode = 3;
                         break;
                     case 0x14:
-                        k = 4;
+                        devCode = 4;
                         break;
                     case 0x16:
-                        k = 5;
+                        devCode = 5;
                         break;
                 }
                 // The building bits are all zero here, which Change_IPToID uses to pick this
                 // layout, e.g. type 0x12 with number 12 gives 10.0.1.12.
                 IP[1] = 0;
-                IP[2] = Convert.ToByte(k);
+                IP[2] = Convert.ToByte(devCode);
                 IP[3] = Convert.ToByte(num);
             }
             return IP;
@@ -309,10 +298,10 @@ namespace ManagerCenter.Confige
         /// <returns></returns>
         public int IPChangeDeal(byte[] ID, byte[] IP)
         {
-            Int32 equip;
+            Int32 num;
             Int32 starVal;
             Int32 endVal;
-            Int32 floor;
+            Int32 unit;
             Int32 roomNum;
             Int32 imgNum = 0;
             Int32 localNum = 0;
@@ -328,13 +317,13 @@ namespace ManagerCenter.Confige
             // giving 7–8.
             if (ID[0] == 0x61)//R
             {
-                equip = BCDToInt(ID[5]);
+                num = BCDToInt(ID[5]);
                 starVal = 1;
                 endVal = 6;
             }
             else if (ID[0] == 0x62)//RK
             {
-                equip = BCDToInt(ID[5]) + 6;
+                num = BCDToInt(ID[5]) + 6;
                 starVal = 7;
                 endVal = 8;
             }
@@ -343,9 +332,9 @@ namespace ManagerCenter.Confige
                 return 0;
             }
             IP[0] = 10;
-            // Despite its name, floor holds the building number from ID[1] and ID[2]; TempNum
-            // joins floor and room as floor × 100 + room.
-            floor = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
+            // unit is the building number from ID[1] and ID[2]; TempNum joins floor and room as
+            // floor × 100 + room.
+            unit = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
             TempNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
             //楼层号
             imgNum = BCDToInt(ID[3]);
@@ -355,7 +344,7 @@ namespace ManagerCenter.Confige
             // Rejects an all-zero floor and room, floors above 63, device numbers out of range,
             // and, for floors 10 and up, rooms outside 1–32; floors 0–9 may carry rooms up to 99
             // because they are remapped below.
-            if (TempNum < 1 || imgNum > FLOORNUMMAX || equip < starVal || equip > endVal || ((imgNum > 9) && (roomNum > ROOMNUMMAX || roomNum < 1)))
+            if (TempNum < 1 || imgNum > FLOORNUMMAX || num < starVal || num > endVal || ((imgNum > 9) && (roomNum > ROOMNUMMAX || roomNum < 1)))
             {
                 return 0;
             }
@@ -386,14 +375,13 @@ namespace ManagerCenter.Confige
                 else
                 {
                     // Floors 10–63, and floors 1–9 with rooms 1–32, keep their numbers unchanged.
-                    imgNum = imgNum;
                     localNum = roomNum;
                 }
                 // Same bit layout as the indoor branch of Change_IDToIPWithExcetion, written into
                 // the caller's array.
-                IP[1] = Convert.ToByte((floor >> 2) & 0xff);    //****** 00000011 11111111
-                IP[2] = Convert.ToByte(((floor & 0x03) << 6) | imgNum);   //***** 11000000 00000000
-                IP[3] = Convert.ToByte(((equip - 1) << 5) | (localNum - 1));    //***** 11100000 00000000
+                IP[1] = Convert.ToByte((unit >> 2) & 0xff);    //****** 00000011 11111111
+                IP[2] = Convert.ToByte(((unit & 0x03) << 6) | imgNum);   //***** 11000000 00000000
+                IP[3] = Convert.ToByte(((num - 1) << 5) | (localNum - 1));    //***** 11100000 00000000
 
                 return 1;
             }
@@ -442,8 +430,8 @@ namespace ManagerCenter.Confige
             // returns the floor × 100 + room of the ID.
             Int32 imgNum = 0;
             Int32 localNum = 0;
-            Int32 m_iUnitFloor = TempNum / 100;
-            Int32 m_iUnitRoom = TempNum % 100;
+            Int32 floorNum = TempNum / 100;
+            Int32 roomNum = TempNum % 100;
             Int32 tempNum;
             // Floor 63 with rooms 4–12 goes back to a whole-floor ID, e.g. 6306 gives (6306 − 6304
             // + 1) × 100 = 300, floor 3 and room 0.
@@ -460,64 +448,64 @@ namespace ManagerCenter.Confige
             {
                // Floor values 60–63 go back to floor 0, e.g. 6108 gives (61 − 60) × 32 + 8 = 40,
                // so room 40.
-               tempNum = (m_iUnitFloor - 60) * ROOMNUMMAX + m_iUnitRoom;
+               tempNum = (floorNum - 60) * ROOMNUMMAX + roomNum;
                imgNum = tempNum / 100;
                localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 33 && m_iUnitFloor <= 34) || (m_iUnitFloor == 35 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 33 && floorNum <= 34) || (floorNum == 35 && (roomNum >= 1 && roomNum <= 3)))
             {
                 // Floor values 33–35 go back to floor 1 with room (field − 33) × 32 + room + 32,
                 // e.g. floor 33, room 8 gives 140, floor 1 and room 40; the following branches
                 // repeat this for floors 2–9.
-                tempNum = 1 * 100 + (m_iUnitFloor - 33) * 32 + m_iUnitRoom + 32;
+                tempNum = 1 * 100 + (floorNum - 33) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 36 && m_iUnitFloor <= 37) || (m_iUnitFloor == 38 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 36 && floorNum <= 37) || (floorNum == 38 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 2 * 100 + (m_iUnitFloor - 36) * 32 + m_iUnitRoom + 32;
+                tempNum = 2 * 100 + (floorNum - 36) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 39 && m_iUnitFloor <= 40) || (m_iUnitFloor == 41 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 39 && floorNum <= 40) || (floorNum == 41 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 3 * 100 + (m_iUnitFloor - 39) * 32 + m_iUnitRoom + 32;
+                tempNum = 3 * 100 + (floorNum - 39) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 42 && m_iUnitFloor <= 43) || (m_iUnitFloor == 44 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 42 && floorNum <= 43) || (floorNum == 44 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 4 * 100 + (m_iUnitFloor - 42) * 32 + m_iUnitRoom + 32;
+                tempNum = 4 * 100 + (floorNum - 42) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 45 && m_iUnitFloor <= 46) || (m_iUnitFloor == 47 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 45 && floorNum <= 46) || (floorNum == 47 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 5 * 100 + (m_iUnitFloor - 45) * 32 + m_iUnitRoom + 32;
+                tempNum = 5 * 100 + (floorNum - 45) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 48 && m_iUnitFloor <= 49) || (m_iUnitFloor == 50 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 48 && floorNum <= 49) || (floorNum == 50 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 6 * 100 + (m_iUnitFloor - 48) * 32 + m_iUnitRoom + 32;
+                tempNum = 6 * 100 + (floorNum - 48) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 51 && m_iUnitFloor <= 52) || (m_iUnitFloor == 53 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 51 && floorNum <= 52) || (floorNum == 53 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 7 * 100 + (m_iUnitFloor - 51) * 32 + m_iUnitRoom + 32;
+                tempNum = 7 * 100 + (floorNum - 51) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 54 && m_iUnitFloor <= 55) || (m_iUnitFloor == 56 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 54 && floorNum <= 55) || (floorNum == 56 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 8 * 100 + (m_iUnitFloor - 54) * 32 + m_iUnitRoom + 32;
+                tempNum = 8 * 100 + (floorNum - 54) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
-            else if ((m_iUnitFloor >= 57 && m_iUnitFloor <= 58) || (m_iUnitFloor == 59 && (m_iUnitRoom >= 1 && m_iUnitRoom <= 3)))
+            else if ((floorNum >= 57 && floorNum <= 58) || (floorNum == 59 && (roomNum >= 1 && roomNum <= 3)))
             {
-                tempNum = 9 * 100 + (m_iUnitFloor - 57) * 32 + m_iUnitRoom + 32;
+                tempNum = 9 * 100 + (floorNum - 57) * ROOMNUMMAX + roomNum + ROOMNUMMAX;
                 imgNum = tempNum / 100;
                 localNum = tempNum % 100;
             }
@@ -538,10 +526,9 @@ namespace ManagerCenter.Confige
         public byte[] Change_IDToIP(byte[] ID)
         {
             Int32 equip;
-            int k = 0;
+            int devCode = 0;
             Int32 num;
             Int32 unit;
-            Int32 floor;
             Int32 roomNum;
             // Behaves like Change_IDToIPWithExcetion but never throws for bad fields: it shows a
             // message box and returns BitConverter.GetBytes(0), four zero bytes, so callers must
@@ -564,11 +551,11 @@ namespace ManagerCenter.Confige
                 if (unit == 0)
                 {
                     unit = 1023;
-                    int ww = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
-                    int ee = BCDToInt(ID[5]);
+                    roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    num = BCDToInt(ID[5]);
                     IP[1] = Convert.ToByte(unit >> 2 & 0xff);
-                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | ww >> 5 & 0xff);
-                    IP[3] = (byte)(ww & 31 | (ee - 1) << 5);
+                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | roomNum >> 5 & 0xff);
+                    IP[3] = (byte)(roomNum & 31 | (num - 1) << 5);
                     return IP;
                 }
                 else
@@ -578,7 +565,7 @@ namespace ManagerCenter.Confige
                     if (IPChangeDeal(ID, IP) != 1)
                     {
                         CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
-                        return System.BitConverter.GetBytes(0); ;
+                        return System.BitConverter.GetBytes(0);
                     }
                     else
                     {
@@ -593,7 +580,7 @@ namespace ManagerCenter.Confige
                 if (unit > 999)
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
-                    return System.BitConverter.GetBytes(0); ;
+                    return System.BitConverter.GetBytes(0);
                 }
 
                 // Same as the 0x61 branch, with the device number shifted by 6 so it decodes as 7
@@ -601,11 +588,11 @@ namespace ManagerCenter.Confige
                 if (unit == 0)
                 {
                     unit = 1023;
-                    int ww = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
-                    int ee = BCDToInt(ID[5]) + 6;
+                    roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    num = BCDToInt(ID[5]) + 6;
                     IP[1] = Convert.ToByte(unit >> 2 & 0xff);
-                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | ww >> 5 & 0xff);
-                    IP[3] = (byte)(ww & 31 | (ee - 1) << 5);
+                    IP[2] = Convert.ToByte((unit & 0x03) << 6 | roomNum >> 5 & 0xff);
+                    IP[3] = (byte)(roomNum & 31 | (num - 1) << 5);
                     return IP;
                 }
                 else
@@ -613,7 +600,7 @@ namespace ManagerCenter.Confige
                     if (IPChangeDeal(ID, IP) != 1)
                     {
                         CYMessageBox.Show("ID转IP过程中单元号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
-                        return System.BitConverter.GetBytes(0); ;
+                        return System.BitConverter.GetBytes(0);
                     }
                     else
                     {
@@ -630,42 +617,42 @@ namespace ManagerCenter.Confige
                 if ((unit < 1) || (unit > 999))
                 {
                     CYMessageBox.Show("ID转IP过程中楼栋号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
-                    return System.BitConverter.GetBytes(0); ;
+                    return System.BitConverter.GetBytes(0);
                 }
                 num = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                 Console.Write("Num={0} \n", num);
                 if (num < 1 || num > ROOMNUMMAX)
                 {
                     CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
-                    return System.BitConverter.GetBytes(0); ;
+                    return System.BitConverter.GetBytes(0);
                 }
 
                 switch (equip)
                 {
                     case '2':
-                        k = 0;
+                        devCode = 0;
                         break;
                     case '5':
-                        k = 1;
+                        devCode = 1;
                         break;
                     case '4':
-                        k = 2;
+                        devCode = 2;
                         break;
                     case '6':
-                        k = 3;
+                        devCode = 3;
                         break;
                 }
 
 
                 IP[1] = Convert.ToByte(unit >> 2 & 0xff);
                 IP[2] = Convert.ToByte((unit & 0x03) << 6);
-                IP[3] = Convert.ToByte(((num - 1) << 3) | k);
+                IP[3] = Convert.ToByte(((num - 1) << 3) | devCode);
                 return IP;
             }
             else
             {
-                // Other device types follow the 10.0.k.num layout, with a number outside 1–32
-                // reported through the message box.
+                // Other device types follow the 10.0.devCode.num layout, with a number outside
+                // 1–32 reported through the message box.
                 num = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                 Console.Write("Num={0} \n", num);
                 if (num < 1 || num > ROOMNUMMAX)
@@ -677,26 +664,26 @@ namespace ManagerCenter.Confige
                 switch (equip)
                 {
                     case 0x11:
-                        k = 0;
+                        devCode = 0;
                         break;
                     case 0x12:
-                        k = 1;
+                        devCode = 1;
                         break;
                     case 0x13:
-                        k = 2;
+                        devCode = 2;
                         break;
                     case 0x15:
-                        k = 3;
+                        devCode = 3;
                         break;
                     case 0x14:
-                        k = 4;
+                        devCode = 4;
                         break;
                     case 0x16:
-                        k = 5;
+                        devCode = 5;
                         break;
                 }
                 IP[1] = 0;
-                IP[2] = Convert.ToByte(k);
+                IP[2] = Convert.ToByte(devCode);
                 IP[3] = Convert.ToByte(num);
                 return IP;
             }
@@ -710,23 +697,23 @@ namespace ManagerCenter.Confige
         {
             Int32 equip;
             Int16 num;
-            int k = 0;
+            int unit = 0;
             Int32 floor;
             Int32 roomNum;
             // Expects at least four bytes and also writes 10 into the caller's IP[0]; the returned
             // ID is a new six-byte array.
             byte[] ID = new byte[6];
             IP[0] = 10;
-            k = IP[1];                  // 10.X.X.X 网段
-            k <<= 2;
+            unit = IP[1];                  // 10.X.X.X 网段
+            unit <<= 2;
 
-            k += (IP[2] & 0xc0) >> 6;
+            unit += (IP[2] & 0xc0) >> 6;
 
             // Building 0 marks the layout used by the device types in the last branch of the
             // ID-to-IP methods.
-            if (k == 0)
+            if (unit == 0)
             {
-                num = (Int16)IP[3];
+                num = IP[3];
                 // The six low bits of IP[2] select the type code; 17–22 are 0x11–0x16, matching
                 // the forward switch, and values above 5 leave ID[0] at 0.
                 switch (IP[2] & 0x3f)
@@ -750,25 +737,23 @@ namespace ManagerCenter.Confige
                         ID[0] = 22;
                         break;
                 }
-                Int16 xx = (Int16)(num / 100);
-                Int16 yy = (Int16)(num % 100);
-                ID[1] = (byte)IntToBCD(xx);
-                ID[2] = (byte)IntToBCD(yy);
+                ID[1] = (byte)IntToBCD((Int16)(num / 100));
+                ID[2] = (byte)IntToBCD((Int16)(num % 100));
                 ID[3] = 0;
                 ID[4] = 0;
                 ID[5] = 0;
             }
-            else if (k == 1023)
+            else if (unit == 1023)
             {
-                floor = IP[2] & 0x3f;
-                floor <<= 5;
-                floor += IP[3] & 0x1f;
+                roomNum = IP[2] & 0x3f;
+                roomNum <<= 5;
+                roomNum += IP[3] & 0x1f;
                 num = Convert.ToByte(((IP[3] & 0xe0) >> 5) + 1);
 
                 ID[1] = 0;
                 ID[2] = 0;
-                ID[3] = (byte)IntToBCD((Int16)(floor / 100));
-                ID[4] = (byte)IntToBCD((Int16)(floor % 100));
+                ID[3] = (byte)IntToBCD((Int16)(roomNum / 100));
+                ID[4] = (byte)IntToBCD((Int16)(roomNum % 100));
                 ID[5] = (byte)IntToBCD(num);
                 // For values 1–8 the BCD byte equals the number, so anything above 6 is a main
                 // indoor unit and is shifted back to 1 or 2 under type 0x62.
@@ -812,14 +797,10 @@ namespace ManagerCenter.Confige
 
                     // The building is split into tens and units for ID[1] and ID[2], reversing the
                     // tens-and-units join of the forward methods.
-                    Int16 xx = (Int16)(k / 10);
-                    Int16 yy = (Int16)(k % 10);
-                    Int16 zz = (Int16)(num / 100);
-                    Int16 mm = (Int16)(num % 100);
-                    ID[1] = (byte)IntToBCD(xx);
-                    ID[2] = (byte)IntToBCD(yy);
-                    ID[3] = (byte)IntToBCD(zz);
-                    ID[4] = (byte)IntToBCD(mm);
+                    ID[1] = (byte)IntToBCD((Int16)(unit / 10));
+                    ID[2] = (byte)IntToBCD((Int16)(unit % 10));
+                    ID[3] = (byte)IntToBCD((Int16)(num / 100));
+                    ID[4] = (byte)IntToBCD((Int16)(num % 100));
                     ID[5] = 0;
                 }
                 else
@@ -829,13 +810,11 @@ namespace ManagerCenter.Confige
                     roomNum = (IP[3] & 0x1f) + 1;
                     num = Convert.ToByte(((IP[3] & 0xe0) >> 5) + 1);
 
-                    Int16 xx = (Int16)(k / 10);
-                    Int16 yy = (Int16)(k % 10);
                     int nNewNum = room_new2old(floor * 100 + roomNum);
                     floor = nNewNum / 100;
                     roomNum = nNewNum % 100;
-                    ID[1] = (byte)IntToBCD(xx);
-                    ID[2] = (byte)IntToBCD(yy);
+                    ID[1] = (byte)IntToBCD((Int16)(unit / 10));
+                    ID[2] = (byte)IntToBCD((Int16)(unit % 10));
                     ID[3] = (byte)IntToBCD((Int16)floor);
                     ID[4] = (byte)IntToBCD((Int16)roomNum);
                     ID[5] = (byte)IntToBCD(num);
@@ -864,7 +843,6 @@ namespace ManagerCenter.Confige
         public byte[] Get_MulticastIP(Int32 Type, Int32 Num, byte[] ID)
         {
             Int32 Number;
-            Int32 Number2;
             Int32 Unit;                     //楼栋号
             Int32 Room;                     //房间号
             // Returns 238 followed by the low 24 bits of the group number; numbers must stay below
@@ -875,14 +853,12 @@ namespace ManagerCenter.Confige
                 case NET_MULICASTIP:           //表示产生的为网络组播IP
                     // For a network group, Num is used directly as the group number.
                     Number = Num;
-                    Number2 = Number;
                     break;
                 case UNIT_MULICASTIP:               //表示产生的为楼栋组播IP
                     // For a building group, the building is read from ID[1] and ID[2]; e.g.
                     // building 1 with Num 5 gives 512 + 0 + 5 = 517, so 238.0.2.5.
                     Unit = Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]);
-                    Number = Num;
-                    Number2 = NET_FID_TOTAL + (Unit - 1) * UNIT_OFFSET + Number;
+                    Number = NET_FID_TOTAL + (Unit - 1) * UNIT_OFFSET + Num;
                     break;
                 case INDOOR_MULICASTIP:         //表示产生的为楼栋内单元组播IP
                     Unit = Header.BCDToInt(ID[1]) * 10 + Header.BCDToInt(ID[2]);
@@ -891,17 +867,17 @@ namespace ManagerCenter.Confige
                     if (Unit == 0)
                     {
                         Unit = 1023;
-                        int ee = Header.BCDToInt(ID[3]) * 100 + Header.BCDToInt(ID[4]);
+                        Room = Header.BCDToInt(ID[3]) * 100 + Header.BCDToInt(ID[4]);
                         // Example: ID[3] and ID[4] giving 101 yields 1024 + 1022 × 2528 + 101 =
                         // 2,584,741, so 238.39.112.165.
-                        Number2 = (NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET) + (Unit - 1) * UNIT_OFFSET + ee;
+                        Number = (NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET) + (Unit - 1) * UNIT_OFFSET + Room;
                     }
                     else
                     {
-                        Number2 = 0;
+                        Number = 0;
                         // MulticastIPChangeDeal applies the same floor and room remap as
                         // IPChangeDeal before numbering the household.
-                        if (MulticastIPChangeDeal(ID, ref Number2) != 1)
+                        if (MulticastIPChangeDeal(ID, ref Number) != 1)
                         {
                             CYMessageBox.Show("户内组播ID转IP异常！", "提示", CYMessageBox.CYButtons.OK, CYMessageBox.CYIcon.Error);
                             return System.BitConverter.GetBytes(0); 
@@ -917,9 +893,9 @@ namespace ManagerCenter.Confige
             MulticastIP[0] = 0xEE;                          //组播IP为238
             // The group number is split big-endian over the last three bytes; the masks keep each
             // value in 0–255 even for a negative number.
-            MulticastIP[1] = Convert.ToByte((Number2 >> 16) & 0xFF);
-            MulticastIP[2] = Convert.ToByte((Number2 >> 8) & 0xFF);
-            MulticastIP[3] = Convert.ToByte(Number2 & 0xFF);
+            MulticastIP[1] = Convert.ToByte((Number >> 16) & 0xFF);
+            MulticastIP[2] = Convert.ToByte((Number >> 8) & 0xFF);
+            MulticastIP[3] = Convert.ToByte(Number & 0xFF);
             return MulticastIP;
         }
 
@@ -973,11 +949,6 @@ namespace ManagerCenter.Confige
                 {
                     imgNum = (imgNum - 1) * 3 + (localNum - 1) / ROOMNUMMAX + ROOMNUMMAX;
                     localNum = localNum - ROOMNUMMAX * ((localNum - 1) / ROOMNUMMAX);
-                }
-                else
-                {
-                    imgNum = imgNum;
-                    localNum = localNum;
                 }
 
                 // Example: building 1, floor 5, room 3 gives 1024 + 0 + 4 × 32 + 3 = 1155, which
