@@ -52,7 +52,7 @@ namespace ManagerCenter.Confige
         {
             // A byte shifted right by 12 or 8 is always 0, so only its two nibbles count: 0x27
             // gives 2*10+7 = 27. Nibbles above 9 are not rejected, so 0x1A gives 1*10+10 = 20.
-            return (System.Int16)(((System.Int16)((bcd >> 12) & 0x0f)) * 1000 + (((System.Int16)((bcd >> 8) & 0x0f)) * 100) + (((System.Int16)((bcd >> 4) & 0x0f)) * 10) + ((System.Int16)(bcd & 0x0f)));
+            return (System.Int16)((((bcd >> 12) & 0x0f) * 1000) + (((bcd >> 8) & 0x0f) * 100) + (((bcd >> 4) & 0x0f) * 10) + (bcd & 0x0f));
         }
         /// <summary>
         /// 整数变BCD码
@@ -82,8 +82,8 @@ namespace ManagerCenter.Confige
             IP[0] = 0x0A;                       //固定取0x0A
   
             // ID[0] is the device type and chooses the packing. In most branches the unit is read
-            // as BCDToInt(ID[1])*10+BCDToInt(ID[2]), the inverse of Change_IPToID writing Type/10
-            // and Type%10. For example, 0x12 and 0x03 give 123.
+            // as BCDToInt(ID[1])*10+BCDToInt(ID[2]), the inverse of Change_IPToID writing
+            // Unit_Num/10 and Unit_Num%10. For example, 0x12 and 0x03 give 123.
             Ctrl_Type = ID[0];
             switch (Ctrl_Type)
             {
@@ -95,8 +95,7 @@ namespace ManagerCenter.Confige
                     // all-ones value 0x3FF (1023) is used for unit 0 below.
                     if (Unit_Num > 999)
                     {
-                        string error = "ID转IP过程中楼栋号出现异常！";
-                        throw new ArgumentException(error);
+                        throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                     }
 
                     if (Unit_Num == 0)              //地铁分控器下的室内机
@@ -117,15 +116,13 @@ namespace ManagerCenter.Confige
                         // Change_IPToID reads floor 0 as a door station.
                         if ((Floor_Num < 1) || (Floor_Num > FLOORNUMMAX))
                         {
-                            string error = "ID转IP过程中单元号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中单元号出现异常！");
                         }
                         Room_Num = BCDToInt(ID[4]);                //房号
                         Console.Write("Room_Num={0} \n", Room_Num);
                         if ((Room_Num < 1) || (Room_Num > ROOMNUMMAX))
                         {
-                            string error = "ID转IP过程中房号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中房号出现异常！");
                         }
                         Type_Adder = BCDToInt(ID[5]);                 //设备号
                         Console.Write("Num={0} \n", Type_Adder);
@@ -133,8 +130,7 @@ namespace ManagerCenter.Confige
                         // of byte 3, which leaves 4 to 7 for Unit_Gate devices.
                         if ((Type_Adder < 1) || (Type_Adder > 4))
                         {
-                            string error = "ID转IP过程中编号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中编号出现异常！");
                         }
                         // Layout: byte 1 = unit>>2, byte 2 = (unit&3)<<6 | floor, byte 3 =
                         // (room-1)<<3 | (device-1). Example: unit 123, floor 5, room 2, device 1
@@ -150,8 +146,7 @@ namespace ManagerCenter.Confige
                     Console.Write("Unit_Num={0} \n", Unit_Num);
                     if (Unit_Num > 999)
                     {
-                        string error = "ID转IP过程中楼栋号出现异常！";
-                        throw new ArgumentException(error);
+                        throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                     }
 
                     if (Unit_Num == 0)              //地铁分控器下的室内机
@@ -180,15 +175,13 @@ namespace ManagerCenter.Confige
                         Console.Write("Floor_Num={0} \n", Floor_Num);
                         if ((Floor_Num < 1) || (Floor_Num > FLOORNUMMAX))
                         {
-                            string error = "ID转IP过程中单元号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中单元号出现异常！");
                         }
                         Room_Num = BCDToInt(ID[4]);                //房号
                         Console.Write("Room_Num={0} \n", Room_Num);
                         if ((Room_Num < 1) || (Room_Num > ROOMNUMMAX))
                         {
-                            string error = "ID转IP过程中房号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中房号出现异常！");
                         }
                         Type_Adder = BCDToInt(ID[5]);                 //设备号
                         if ((Type_Adder > 0) && (Type_Adder < 3))      //对外
@@ -205,8 +198,7 @@ namespace ManagerCenter.Confige
                         // are rejected.
                         if ((Type_Adder < 5) || (Type_Adder > 8) || (BCDToInt(ID[5]) > 4))
                         {
-                            string error = "ID转IP过程中编号出现异常！";
-                            throw new ArgumentException(error);
+                            throw new ArgumentException("ID转IP过程中编号出现异常！");
                         }
                         IP[1] = (byte)((Unit_Num >> 2) & 0xFF);
                         IP[2] = (byte)(((Unit_Num & 0x03) << 6) | Floor_Num);
@@ -220,8 +212,7 @@ namespace ManagerCenter.Confige
                     Console.Write("Unit_Num={0} \n", Unit_Num);
                     if ((Unit_Num < 1) || (Unit_Num > 999))
                     {
-                        string error = "ID转IP过程中楼栋号出现异常！";
-                        throw new ArgumentException(error);
+                        throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                     }
                     // Door stations take a station number from ID[3] (hundreds) and ID[4] (rest).
                     // It is limited to 1 to 32 so that number-1 fits in 5 bits.
@@ -229,8 +220,7 @@ namespace ManagerCenter.Confige
                     Console.Write("Num={0} \n", Num);
                     if ((Num < 1) || (Num > ROOMNUMMAX))
                     {
-                        string error = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(error);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     // The station kind (0, 1 or 2) goes into the top three bits of byte 3. The
                     // floor bits of byte 2 stay 0, and that is how Change_IPToID recognises a door
@@ -257,8 +247,7 @@ namespace ManagerCenter.Confige
                     Console.Write("Num={0} \n", Num);
                     if ((Num < 1) || (Num > ROOMNUMMAX))
                     {
-                        string error = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(error);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
                     switch (Ctrl_Type)
                     {
@@ -483,19 +472,19 @@ namespace ManagerCenter.Confige
             // picks a layout. A value of 0 means the type-coded group, 0x3FF means the unit-0
             // indoor case, and any other value is a unit whose floor bits separate door stations
             // from indoor devices.
-            int Type, Type_Adder, Floor_Num, Room_Num, Unit_Num;
+            int Type_Adder, Floor_Num, Room_Num, Unit_Num;
             byte[] ID = new byte[6];
 
             // Writes into the caller's array, so the address passed in has its first byte
             // overwritten; bytes 1 to 3 are only read.
             IP[0] = 0x0A;       //固定0x0A        
-            Type = ((System.Int32)IP[1]) << 2;
-            Type += (IP[2] & 0xC0) >> 6;
-            System.Int16 Num_BCD;
+            Unit_Num = IP[1] << 2;
+            Unit_Num += (IP[2] & 0xC0) >> 6;
+            System.Int16 Num;
             System.Int16 Num_High, Num_Low;
-            if (Type == 0)                      //设备对呼叫管理中心，本机ID取管理中心ID，其它机号取B4 B5
+            if (Unit_Num == 0)                      //设备对呼叫管理中心，本机ID取管理中心ID，其它机号取B4 B5
             {
-                Num_BCD = IP[3];
+                Num = IP[3];
                 // The low 6 bits of byte 2 hold the type code 0 to 4; any other code leaves ID[0]
                 // at 0.
                 switch (IP[2] & 0x3F)           //取管理中心码
@@ -509,18 +498,18 @@ namespace ManagerCenter.Confige
                 // The number is split into hundreds and the remainder, so the encoder's
                 // BCDToInt(ID[1])*10+BCDToInt(ID[2]) reads it back. For example, 15 gives 0x00 and
                 // 0x15, and 0*10+15 = 15.
-                Num_High = (System.Int16)(Num_BCD / 100);
-                Num_Low = (System.Int16)(Num_BCD % 100);
+                Num_High = (System.Int16)(Num / 100);
+                Num_Low = (System.Int16)(Num % 100);
                 ID[1] = (byte)IntToBCD(Num_High);
                 ID[2] = (byte)IntToBCD(Num_Low);
                 ID[3] = 0;
                 ID[4] = 0;
                 ID[5] = 0;
             }
-            else if (Type == 0x3FF)             //地铁分控器 （Abb已经确定的，没有这种情况）
+            else if (Unit_Num == 0x3FF)             //地铁分控器 （Abb已经确定的，没有这种情况）
             {
                 Num_Low = (System.Int16)(((IP[2] & 0x3F) << 5) + (((IP[3]) & 0xF8) >> 3));
-                Type_Adder = (byte)((IP[3] & 0x07) + 1);
+                Type_Adder = (IP[3] & 0x07) + 1;
                 ID[1] = 0;
                 ID[2] = 0;
                 ID[3] = (byte)IntToBCD((System.Int16)(Num_Low / 100));
@@ -554,36 +543,36 @@ namespace ManagerCenter.Confige
                     // A door station keeps its kind in the top three bits and its number in the
                     // low five bits plus one. Kinds 3 to 7 leave ID[0] at 0.
                     Type_Adder = (IP[3] & 0xE0) >> 5;
-                    Num_BCD = (System.Int16)((IP[3] & 0x1F) + 1);
+                    Num = (System.Int16)((IP[3] & 0x1F) + 1);
                     switch (Type_Adder)
                     {
                         case 0: ID[0] = (byte)CtrInfoType.Unit_DoorM1; break;     //主呼门口机1 GLS100MEM
                         case 1: ID[0] = (byte)CtrInfoType.Unit_DoorS1; break;     //GLM100MEM
                         case 2: ID[0] = (byte)CtrInfoType.Unit_DoorS2; break;     //GLЕM300MEM
                     }
-                    // The unit is split as Type/10 and Type%10 so the encoder can restore it. For
-                    // example, 123 becomes 0x12 and 0x03.
-                    Num_High = (System.Int16)(Type / 10);
-                    Num_Low = (System.Int16)(Type % 10);
+                    // The unit is split as Unit_Num/10 and Unit_Num%10 so the encoder can restore
+                    // it. For example, 123 becomes 0x12 and 0x03.
+                    Num_High = (System.Int16)(Unit_Num / 10);
+                    Num_Low = (System.Int16)(Unit_Num % 10);
                     ID[1] = (byte)IntToBCD(Num_High);
                     ID[2] = (byte)IntToBCD(Num_Low);
                     // The station number is at most 32, so ID[3] is always 0 and ID[4] holds its
                     // BCD form.
-                    ID[3] = (byte)IntToBCD((System.Int16)(Num_BCD / 100));
-                    ID[4] = (byte)IntToBCD((System.Int16)(Num_BCD % 100));
+                    ID[3] = (byte)IntToBCD((System.Int16)(Num / 100));
+                    ID[4] = (byte)IntToBCD((System.Int16)(Num % 100));
                     ID[5] = 0;
                 }
                 else                //取设备对单元室内机标志 地址为0xxxxxD5D4D3D2D1D0
                 {
                     Room_Num = ((IP[3] & 0xF8) >> 3) + 1;
-                    Unit_Num = (System.Int16)((IP[3] & 0x07) + 1);
-                    Num_High = (System.Int16)(Type / 10);
-                    Num_Low = (System.Int16)(Type % 10);
+                    Type_Adder = (IP[3] & 0x07) + 1;
+                    Num_High = (System.Int16)(Unit_Num / 10);
+                    Num_Low = (System.Int16)(Unit_Num % 10);
                     ID[1] = (byte)IntToBCD(Num_High);
                     ID[2] = (byte)IntToBCD(Num_Low);
                     ID[3] = (byte)IntToBCD((System.Int16)Floor_Num);
                     ID[4] = (byte)IntToBCD((System.Int16)Room_Num);
-                    ID[5] = (byte)IntToBCD((System.Int16)Unit_Num);
+                    ID[5] = (byte)IntToBCD((System.Int16)Type_Adder);
                     // Same gate/indoor split as in the unit-0 case: 7 and 8 lose 6, 5 and 6 lose
                     // 2, and 1 to 4 stay as they are.
                     if (ID[5] > 6)
@@ -619,25 +608,23 @@ namespace ManagerCenter.Confige
             // Computes a group index and places its low 24 bits in bytes 1 to 3 after a fixed
             // 0xEE. Type chooses the formula; Num is used by the first two selectors and ID by the
             // last two.
-            int MulticastType, RoomNum, UnitNum, FloorNum;
+            int MulticastID, RoomNum, UnitNum, FloorNum;
             byte[] MulticastIP = new byte[4];
 
             switch (Type)
             {
                 case NET_MULICASTIP:            //网络服务组播计算方法
                     // Num is used as the index unchanged, so Num 100 gives 238.0.0.100.
-                    MulticastType = Num;        //网络服务码小于504
-                    RoomNum = MulticastType;
+                    MulticastID = Num;        //网络服务码小于504
                     break;
                 case UNIT_MULICASTIP:           //取单元服务元素组播IP方法
                     // This selector reads the unit digits from ID[1] and ID[2], as the other paths
                     // do.
                     UnitNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
-                    FloorNum = Num;
                     // After the first 512 network indexes, each unit owns a block of UNIT_OFFSET =
                     // 2528 indexes, which equals 512 + 63*32. Unit 1 with Num 3 gives 512 + 0 + 3
                     // = 515, which is 238.0.2.3.
-                    MulticastType = NET_FID_TOTAL + (UnitNum - 1) * UNIT_OFFSET + FloorNum;	//根据单元号读取组播
+                    MulticastID = NET_FID_TOTAL + (UnitNum - 1) * UNIT_OFFSET + Num;	//根据单元号读取组播
                     break;
                 case INDOOR_MULICASTIP:         //取单元内单元间的6个组播
                     UnitNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
@@ -647,12 +634,10 @@ namespace ManagerCenter.Confige
                     {
                         UnitNum = 1023;
                         int Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
-                        int BuildUnit = 1024+(UnitNum-1)*UNIT_OFFSET;
-                        MulticastType = BuildUnit + Room;
+                        MulticastID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (UnitNum - 1) * UNIT_OFFSET + Room;
                     }
                     else
                     {
-                        UnitNum = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
                         FloorNum = BCDToInt(ID[3]);
                         if ((FloorNum < 1) || (FloorNum > FLOORNUMMAX))
                         {
@@ -669,7 +654,7 @@ namespace ManagerCenter.Confige
                         // Indoor indexes begin 512 into a unit's block (1024 = 512 + 512), with
                         // one slot per room. Unit 2, floor 5, room 2 gives 1024 + 2528 + 4*32 + 2
                         // = 3682, which is 238.0.14.98.
-                        MulticastType = 1024 + (UnitNum - 1) * UNIT_OFFSET + (FloorNum-1) * ROOMNUMMAX + RoomNum;
+                        MulticastID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (UnitNum - 1) * UNIT_OFFSET + (FloorNum-1) * ROOMNUMMAX + RoomNum;
                     }
                     break;
                 default:
@@ -679,9 +664,9 @@ namespace ManagerCenter.Confige
             // 0xEE is 238, inside the IPv4 multicast range 224 to 239. Any index bits above the
             // low 24 are dropped by the three byte writes below.
             MulticastIP[0] = 0xEE;	//地址固定为0xEE，即地址=0xEExxxxxxx
-            MulticastIP[1] = (byte)((MulticastType >> 16) & 0xFF);
-            MulticastIP[2] = (byte)((MulticastType >> 8) & 0xFF);
-            MulticastIP[3] = (byte)(MulticastType & 0xFF);
+            MulticastIP[1] = (byte)((MulticastID >> 16) & 0xFF);
+            MulticastIP[2] = (byte)((MulticastID >> 8) & 0xFF);
+            MulticastIP[3] = (byte)(MulticastID & 0xFF);
 
             return MulticastIP;
         }
