@@ -41,7 +41,6 @@ namespace ManagerCenter.Confige
             {
                 Int16 Build = (Int16)(BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]));
                 Int16 Unit = (Int16)(BCDToInt(ID[3]));
-                Int16 Floor = (Int16)(BCDToInt(ID[4]));
 
                 // Example: building 12, unit 70 becomes building 512, unit 7. The 6-bit unit field
                 // in the IP can only carry 1..63, so this keeps the unit in range by moving the
@@ -80,7 +79,6 @@ namespace ManagerCenter.Confige
             {
                 Int16 Build = (Int16)(BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]));
                 Int16 Unit = (Int16)(BCDToInt(ID[3]));
-                Int16 Floor = (Int16)(BCDToInt(ID[4]));
 
                 if (Build > 500)
                 {
@@ -144,8 +142,8 @@ namespace ManagerCenter.Confige
             // before they are packed into the IP.
             ID = ID_2_Old(ID);
             int Devicetype;
-            int Space_Temp = 0;
-            int Build, Unit, Floor, Number;
+            int Kind = 0;
+            int Build, Unit, Room, Number;
 
             byte[] IP = new byte[4];
 
@@ -161,53 +159,45 @@ namespace ManagerCenter.Confige
 
                 if (Build > 999)
                 {
-                    string ExeString;
-                    ExeString = "ID转IP过程中楼栋号出现异常！";
-                    throw new ArgumentException(ExeString);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
                 if (Build == 0)
                 {
                     // Building 0 is encoded as 1023 (all ten bits set), so IP[1] becomes 0xFF.
-                    // Floor is a 4-digit value split 6 bits into IP[2] and 5 bits into IP[3], with
+                    // Room is a 4-digit value split 6 bits into IP[2] and 5 bits into IP[3], with
                     // Number in the low 3 bits. No range checks are made on this path.
                     Build = 1023;
 
-                    Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     Number = BCDToInt(ID[5]);
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
-                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Floor >> 5) & 0xff));
-                    IP[3] = (byte)(((Floor & 0x1f) << 3) | (Number - 1));
+                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Room >> 5) & 0xff));
+                    IP[3] = (byte)(((Room & 0x1f) << 3) | (Number - 1));
                 }
                 else
                 {
                     Unit = BCDToInt(ID[3]);
                     if (Unit < 1 || Unit > FLOORNUMMAX)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中单元号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
-                    Floor = BCDToInt(ID[4]);
-                    if (Floor < 1 || Floor > ROOMNUMMAX)
+                    Room = BCDToInt(ID[4]);
+                    if (Room < 1 || Room > ROOMNUMMAX)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中房号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
                     Number = BCDToInt(ID[5]);
                     if (Number < 1 || Number > 4)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
                     // Example: building 5, unit 2, room 3, number 1 gives IP[1]=1, IP[2]=0x42,
                     // IP[3]=0x10, so the address is 10.1.66.16.
                     IP[2] = (byte)(((Build & 0x03) << 6) | Unit);
-                    IP[3] = (byte)(((Floor - 1) << 3) | (Number - 1));
+                    IP[3] = (byte)(((Room - 1) << 3) | (Number - 1));
                 }
             }
             else if (Devicetype == 98)
@@ -216,15 +206,13 @@ namespace ManagerCenter.Confige
 
                 if (Build > 999)
                 {
-                    string ExeString;
-                    ExeString = "ID转IP过程中楼栋号出现异常！";
-                    throw new ArgumentException(ExeString);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
                 if (Build == 0)
                 {
                     Build = 1023;
 
-                    Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     Number = BCDToInt(ID[5]);
 
                     // Type 98 numbers 1..2 are stored as 7..8 and others are shifted by 2, so they
@@ -236,24 +224,20 @@ namespace ManagerCenter.Confige
                         Number += 2;
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
-                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Floor >> 5) & 0xff));
-                    IP[3] = (byte)(((Floor & 0x1f) << 3) | (Number - 1));
+                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Room >> 5) & 0xff));
+                    IP[3] = (byte)(((Room & 0x1f) << 3) | (Number - 1));
                 }
                 else
                 {
                     Unit = BCDToInt(ID[3]);
                     if (Unit < 1 || Unit > FLOORNUMMAX)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中单元号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中单元号出现异常！");
                     }
-                    Floor = BCDToInt(ID[4]);
-                    if (Floor < 1 || Floor > ROOMNUMMAX)
+                    Room = BCDToInt(ID[4]);
+                    if (Room < 1 || Room > ROOMNUMMAX)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中房号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中房号出现异常！");
                     }
                     Number = BCDToInt(ID[5]);
                     if (Number > 0 && Number < 3)
@@ -265,14 +249,12 @@ namespace ManagerCenter.Confige
                     // 7..8) and 3..4 (giving 5..6). Anything else is rejected.
                     if (Number < 5 || Number > 8 || BCDToInt(ID[5]) > 4)
                     {
-                        string ExeString;
-                        ExeString = "ID转IP过程中编号出现异常！";
-                        throw new ArgumentException(ExeString);
+                        throw new ArgumentException("ID转IP过程中编号出现异常！");
                     }
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
                     IP[2] = (byte)(((Build & 0x03) << 6) | Unit);
-                    IP[3] = (byte)(((Floor - 1) << 3) | (Number - 1));
+                    IP[3] = (byte)(((Room - 1) << 3) | (Number - 1));
                 }
             }
             else if (Devicetype == 50 || Devicetype == 53 || Devicetype == 52)
@@ -281,33 +263,29 @@ namespace ManagerCenter.Confige
 
                 if ((Build < 1) || (Build > 999))
                 {
-                    string ExeString;
-                    ExeString = "ID转IP过程中楼栋号出现异常！";
-                    throw new ArgumentException(ExeString);
+                    throw new ArgumentException("ID转IP过程中楼栋号出现异常！");
                 }
 
                 // For types 50/53/52 the room index is taken from ID[3] and ID[4] and must be
                 // 1..32. The unit bits of IP[2] stay zero, which is how the decoder tells these
                 // devices apart.
-                Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
 
-                if (Floor < 1 || Floor > ROOMNUMMAX)
+                if (Room < 1 || Room > ROOMNUMMAX)
                 {
-                    string ExeString;
-                    ExeString = "ID转IP过程中编号出现异常！";
-                    throw new ArgumentException(ExeString);
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
                 }
 
                 switch (Devicetype)
                 {
                     case 50:
-                        Space_Temp = 0;
+                        Kind = 0;
                         break;
                     case 53:
-                        Space_Temp = 1;
+                        Kind = 1;
                         break;
                     case 52:
-                        Space_Temp = 2;
+                        Kind = 2;
                         break;
                 }
 
@@ -315,42 +293,40 @@ namespace ManagerCenter.Confige
                 IP[2] = (byte)((Build & 0x03) << 6);
                 // The device kind sits in the top 3 bits of IP[3] and room-1 in the low 5 bits.
                 // Example: type 53, room 4 gives IP[3] = 0x23.
-                IP[3] = (byte)((Space_Temp << 5) | (Floor - 1));
+                IP[3] = (byte)((Kind << 5) | (Room - 1));
             }
             else
             {
                 // All other device types use the 10.0.kind.room form. An unrecognised type falls
-                // through the switch with Space_Temp left at 0, so it encodes the same as 0x11.
-                Floor = (Int16)(BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]));
+                // through the switch with Kind left at 0, so it encodes the same as 0x11.
+                Room = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
-                if (Floor < 1 || Floor > ROOMNUMMAX)
+                if (Room < 1 || Room > ROOMNUMMAX)
                 {
-                    string ExeString;
-                    ExeString = "ID转IP过程中编号出现异常！";
-                    throw new ArgumentException(ExeString);
+                    throw new ArgumentException("ID转IP过程中编号出现异常！");
                 }
                 switch (Devicetype)
                 {
                     case 0x11:
-                        Space_Temp = 0;
+                        Kind = 0;
                         break;
                     case 0x12:
-                        Space_Temp = 1;
+                        Kind = 1;
                         break;
                     case 0x13:
-                        Space_Temp = 2;
+                        Kind = 2;
                         break;
                     case 0x15:
-                        Space_Temp = 3;
+                        Kind = 3;
                         break;
                     case 0x14:
-                        Space_Temp = 4;
+                        Kind = 4;
                         break;
                 }
 
                 IP[1] = 0;
-                IP[2] = (byte)Space_Temp;
-                IP[3] = (byte)Floor;
+                IP[2] = (byte)Kind;
+                IP[3] = (byte)Room;
             }
             return IP;
         }
@@ -366,8 +342,8 @@ namespace ManagerCenter.Confige
             // throwing.
             ID = ID_2_Old(ID);
             int Devicetype;
-            int Space_Temp = 0;
-            int Build, Unit, Floor, Number;
+            int Kind = 0;
+            int Build, Unit, Room, Number;
 
             byte[] IP = new byte[4];
 
@@ -390,12 +366,12 @@ namespace ManagerCenter.Confige
                 {
                     Build = 1023;
 
-                    Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     Number = BCDToInt(ID[5]);
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
-                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Floor >> 5) & 0xff));
-                    IP[3] = (byte)(((Floor & 0x1f) << 3) | (Number - 1));
+                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Room >> 5) & 0xff));
+                    IP[3] = (byte)(((Room & 0x1f) << 3) | (Number - 1));
                 }
                 else
                 {
@@ -406,8 +382,8 @@ namespace ManagerCenter.Confige
                             Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
                         return BitConverter.GetBytes(0);
                     }
-                    Floor = BCDToInt(ID[4]);
-                    if (Floor < 1 || Floor > ROOMNUMMAX)
+                    Room = BCDToInt(ID[4]);
+                    if (Room < 1 || Room > ROOMNUMMAX)
                     {
                         ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中房号出现异常！", "提示",
                             Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -423,7 +399,7 @@ namespace ManagerCenter.Confige
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
                     IP[2] = (byte)(((Build & 0x03) << 6) | Unit);
-                    IP[3] = (byte)(((Floor - 1) << 3) | (Number - 1));
+                    IP[3] = (byte)(((Room - 1) << 3) | (Number - 1));
                 }
             }
             else if (Devicetype == 98)
@@ -440,7 +416,7 @@ namespace ManagerCenter.Confige
                 {
                     Build = 1023;
 
-                    Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                    Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                     Number = BCDToInt(ID[5]);
 
                     if (Number > 0 && Number < 3)
@@ -449,8 +425,8 @@ namespace ManagerCenter.Confige
                         Number += 2;
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
-                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Floor >> 5) & 0xff));
-                    IP[3] = (byte)(((Floor & 0x1f) << 3) | (Number - 1));
+                    IP[2] = (byte)(((Build & 0x03) << 6) | ((Room >> 5) & 0xff));
+                    IP[3] = (byte)(((Room & 0x1f) << 3) | (Number - 1));
                 }
                 else
                 {
@@ -461,8 +437,8 @@ namespace ManagerCenter.Confige
                             Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
                         return BitConverter.GetBytes(0);
                     }
-                    Floor = BCDToInt(ID[4]);
-                    if (Floor < 1 || Floor > ROOMNUMMAX)
+                    Room = BCDToInt(ID[4]);
+                    if (Room < 1 || Room > ROOMNUMMAX)
                     {
                         ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中房号出现异常！", "提示",
                             Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -483,7 +459,7 @@ namespace ManagerCenter.Confige
 
                     IP[1] = (byte)((Build >> 2) & 0xff);
                     IP[2] = (byte)(((Build & 0x03) << 6) | Unit);
-                    IP[3] = (byte)(((Floor - 1) << 3) | (Number - 1));
+                    IP[3] = (byte)(((Room - 1) << 3) | (Number - 1));
                 }
             }
             else if (Devicetype == 50 || Devicetype == 53 || Devicetype == 52)
@@ -497,9 +473,9 @@ namespace ManagerCenter.Confige
                     return BitConverter.GetBytes(0);
                 }
 
-                Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
 
-                if (Floor < 1 || Floor > ROOMNUMMAX)
+                if (Room < 1 || Room > ROOMNUMMAX)
                 {
                     ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示",
                         Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -509,25 +485,25 @@ namespace ManagerCenter.Confige
                 switch (Devicetype)
                 {
                     case 50:
-                        Space_Temp = 0;
+                        Kind = 0;
                         break;
                     case 53:
-                        Space_Temp = 1;
+                        Kind = 1;
                         break;
                     case 52:
-                        Space_Temp = 2;
+                        Kind = 2;
                         break;
                 }
 
                 IP[1] = (byte)((Build >> 2) & 0xff);
                 IP[2] = (byte)((Build & 0x03) << 6);
-                IP[3] = (byte)((Space_Temp << 5) | (Floor - 1));
+                IP[3] = (byte)((Kind << 5) | (Room - 1));
             }
             else
             {
-                Floor = (Int16)(BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]));
+                Room = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
-                if (Floor < 1 || Floor > ROOMNUMMAX)
+                if (Room < 1 || Room > ROOMNUMMAX)
                 {
                     ManagerCenter.Base.CYMessageBox.Show("ID转IP过程中编号出现异常！", "提示",
                         Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -536,25 +512,25 @@ namespace ManagerCenter.Confige
                 switch (Devicetype)
                 {
                     case 0x11:
-                        Space_Temp = 0;
+                        Kind = 0;
                         break;
                     case 0x12:
-                        Space_Temp = 1;
+                        Kind = 1;
                         break;
                     case 0x13:
-                        Space_Temp = 2;
+                        Kind = 2;
                         break;
                     case 0x15:
-                        Space_Temp = 3;
+                        Kind = 3;
                         break;
                     case 0x14:
-                        Space_Temp = 4;
+                        Kind = 4;
                         break;
                 }
 
                 IP[1] = 0;
-                IP[2] = (byte)Space_Temp;
-                IP[3] = (byte)Floor;
+                IP[2] = (byte)Kind;
+                IP[3] = (byte)Room;
             }
             return IP;
         }
@@ -567,7 +543,7 @@ namespace ManagerCenter.Confige
         public byte[] Change_IPToID(byte[] IP)
         {
             int Devicetype;
-            int Build, Unit, Floor, Number;
+            int Build, Unit, Room, Number;
             byte[] ID = new byte[6];
 
             // This overwrites IP[0] in the caller's array.
@@ -576,13 +552,13 @@ namespace ManagerCenter.Confige
             Build = IP[1];
             Build <<= 2;
 
-            Build += (Int16)((IP[2] & 0xC0) >> 6);
+            Build += (IP[2] & 0xC0) >> 6;
 
             // Building 0 marks the 10.0.kind.room form and 1023 marks the building-less form. Any
             // other value is a normal building.
             if (Build == 0)
             {
-                Floor = IP[3];
+                Room = IP[3];
                 switch (IP[2] & 0x3F)
                 {
                     case 0:
@@ -602,28 +578,24 @@ namespace ManagerCenter.Confige
                         break;
                 }
 
-                // Floor comes from one byte, so temp3 is 0..2 and temp4 is 0..99.
-                byte temp3 = (byte)(Floor / 100), temp4 = (byte)(Floor % 100);
-
-                ID[1] = (byte)IntToBCD(temp3);
-                ID[2] = (byte)IntToBCD(temp4);
+                ID[1] = (byte)IntToBCD((short)(Room / 100));
+                ID[2] = (byte)IntToBCD((short)(Room % 100));
                 ID[3] = 0;
                 ID[4] = 0;
                 ID[5] = 0;
             }
             else if (Build == 1023)
             {
-                int Floor_1;
-                Floor_1 = IP[2] & 0x3F;
-                Floor_1 <<= 5;
-                Floor_1 += (Int16)((IP[3] & 0xF8) >> 3);
+                Room = IP[2] & 0x3F;
+                Room <<= 5;
+                Room += (IP[3] & 0xF8) >> 3;
 
-                Number = (Int16)((IP[3] & 0x07) + 1);
+                Number = (IP[3] & 0x07) + 1;
 
                 ID[1] = 0;
                 ID[2] = 0;
-                ID[3] = (byte)IntToBCD((short)(Floor_1 / 100));
-                ID[4] = (byte)IntToBCD((short)(Floor_1 % 100));
+                ID[3] = (byte)IntToBCD((short)(Room / 100));
+                ID[4] = (byte)IntToBCD((short)(Room % 100));
                 ID[5] = (byte)IntToBCD((short)Number);
 
                 // The comparison uses the BCD byte. This only matches the numeric value because
@@ -650,7 +622,7 @@ namespace ManagerCenter.Confige
                 if (Unit == 0)
                 {
                     Devicetype = (IP[3] & 0xE0) >> 5;
-                    Floor = (Int16)((IP[3] & 0x1F) + 1);
+                    Room = (IP[3] & 0x1F) + 1;
                     switch (Devicetype)
                     {
                         case 0:
@@ -666,29 +638,22 @@ namespace ManagerCenter.Confige
 
                     // Build can be up to 1022 here. Build / 10 above 99 loses its hundreds digit
                     // once it is packed into a single BCD byte.
-                    byte temp1 = (byte)(Build / 10), temp2 = (byte)(Build % 10);
-                    byte temp3 = (byte)(Floor / 100), temp4 = (byte)(Floor % 100);
-
-                    ID[1] = (byte)IntToBCD(temp1);
-                    ID[2] = (byte)IntToBCD(temp2);
-                    ID[3] = (byte)IntToBCD(temp3);
-                    ID[4] = (byte)IntToBCD(temp4);
+                    ID[1] = (byte)IntToBCD((short)(Build / 10));
+                    ID[2] = (byte)IntToBCD((short)(Build % 10));
+                    ID[3] = (byte)IntToBCD((short)(Room / 100));
+                    ID[4] = (byte)IntToBCD((short)(Room % 100));
                     ID[5] = 0;
                 }
                 else
                 {
-                    // The names are swapped relative to the encoder: "Number" holds the room (top
-                    // 5 bits) and "Floor" holds the slot (low 3 bits). They are written to ID[4]
-                    // and ID[5] in the order the encoder expects.
-                    Number = ((IP[3] & 0xF8) >> 3) + 1;
-                    Floor = (Int16)((IP[3] & 0x07) + 1);
+                    Room = ((IP[3] & 0xF8) >> 3) + 1;
+                    Number = (IP[3] & 0x07) + 1;
 
-                    byte temp1 = (byte)(Build / 10), temp2 = (byte)(Build % 10);
-                    ID[1] = (byte)IntToBCD(temp1);
-                    ID[2] = (byte)IntToBCD(temp2);
+                    ID[1] = (byte)IntToBCD((short)(Build / 10));
+                    ID[2] = (byte)IntToBCD((short)(Build % 10));
                     ID[3] = (byte)IntToBCD((short)Unit);
-                    ID[4] = (byte)IntToBCD((short)Number);
-                    ID[5] = (byte)IntToBCD((short)Floor);
+                    ID[4] = (byte)IntToBCD((short)Room);
+                    ID[5] = (byte)IntToBCD((short)Number);
 
                     if (ID[5] > 6)
                     {
@@ -723,25 +688,22 @@ namespace ManagerCenter.Confige
             // FID is a linear group number placed in the low 24 bits of 238.x.x.x. The layout is:
             // network groups first, then per building a block of UNIT_OFFSET (512 + 63*32 = 2528).
             ID = ID_2_Old(ID);
-            int Build, Unit, Floor, FID;
+            int Build, Unit, Room, FID;
 
-            byte[] MulicastIP = new byte[4];
+            byte[] MulticastIP = new byte[4];
 
             switch (Type)
             {
                 case NET_MULICASTIP:
-                    Build = Num;
-
-                    FID = Build;
+                    FID = Num;
                     break;
                 case UNIT_MULICASTIP:
                     // This reads the building from ID[1] and ID[2], as the other cases do.
                     Build = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
 
-                    Unit = Num;
                     // Example: building 2, unit 3 gives 512 + 1*2528 + 3 = 3043. That is
                     // 238.0.11.227.
-                    FID = NET_FID_TOTAL + (Build - 1) * UNIT_OFFSET + Unit;
+                    FID = NET_FID_TOTAL + (Build - 1) * UNIT_OFFSET + Num;
                     break;
                 case INDOOR_MULICASTIP:
                     Build = BCDToInt(ID[1]) * 10 + BCDToInt(ID[2]);
@@ -749,11 +711,11 @@ namespace ManagerCenter.Confige
                     {
                         Build = 1023;
 
-                        Floor = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                        Room = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
 
                         // Building 0 becomes 1023, so its group lies at the very end of the range.
-                        // The floor is added directly, without a unit offset.
-                        FID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (Build - 1) * UNIT_OFFSET + Floor;
+                        // The room is added directly, without a unit offset.
+                        FID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (Build - 1) * UNIT_OFFSET + Room;
                     }
                     else
                     {
@@ -764,8 +726,8 @@ namespace ManagerCenter.Confige
                                 Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
                             return BitConverter.GetBytes(0);
                         }
-                        Floor = BCDToInt(ID[4]);
-                        if (Floor < 1 || Floor > ROOMNUMMAX)
+                        Room = BCDToInt(ID[4]);
+                        if (Room < 1 || Room > ROOMNUMMAX)
                         {
                             ManagerCenter.Base.CYMessageBox.Show("户内组播房号超出范围！", "提示",
                                 Base.CYMessageBox.CYButtons.AffirmCancle, Base.CYMessageBox.CYIcon.Warning);
@@ -774,7 +736,7 @@ namespace ManagerCenter.Confige
 
                         // Example: building 1, unit 2, room 5 gives 512 + 512 + 0 + 32 + 5 = 1061,
                         // which is 238.0.4.37.
-                        FID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (Build - 1) * UNIT_OFFSET + (Unit - 1) * ROOMNUMMAX + Floor;
+                        FID = NET_FID_TOTAL + UNIT_HOME_FONCTION_OFFSET + (Build - 1) * UNIT_OFFSET + (Unit - 1) * ROOMNUMMAX + Room;
                     }
                     break;
                 default:
@@ -783,12 +745,12 @@ namespace ManagerCenter.Confige
                     return BitConverter.GetBytes(0);
             }
 
-            MulicastIP[0] = 0xEE;
-            MulicastIP[1] = (byte)((FID >> 16) & 0xff);
-            MulicastIP[2] = (byte)((FID >> 8) & 0xff);
-            MulicastIP[3] = (byte)((FID) & 0xff);
+            MulticastIP[0] = 0xEE;
+            MulticastIP[1] = (byte)((FID >> 16) & 0xff);
+            MulticastIP[2] = (byte)((FID >> 8) & 0xff);
+            MulticastIP[3] = (byte)((FID) & 0xff);
 
-            return MulicastIP;
+            return MulticastIP;
         }
     }
 }
