@@ -90,50 +90,50 @@ namespace ManagerCenter.Confige
         public byte[] Change_IDToIP(byte[] ID)
         {
             int devType;
-            int unitNum, floorNum, roomNum, num;
+            int unitNum, devNum, roomNum, num;
             byte[] resultBuf = new byte[4];
 
             // The first octet is always 10, and the device's slot number goes into the other
             // three.
-            resultBuf[0] = UNIT_DEVICE_COUNT;
-            devType = (int)ID[0];
+            resultBuf[0] = 10;
+            devType = ID[0];
             //室内机
             if ((devType == DEV_INDOORPHONE))
             {
                 // The building is two BCD bytes read as hundreds and units, so 0x00 0x01 is 1; the
                 // room is built the same way from bytes 3 and 4.
-                unitNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
-                roomNum = BCDToInt(ID[3]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[4]);
+                unitNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
+                roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                 Console.Write("Room_Num={0} \n", roomNum);
-                floorNum = BCDToInt(ID[5]) - 1;
+                devNum = BCDToInt(ID[5]) - 1;
 
                 // Example: building 1, room 2 and byte 5 = 1 give 512 + 0 + 100 + 8 + 0 = 620,
                 // which is written as 10.0.2.108.
                 num = NET_DEVICE_TOTAL + (unitNum - 1) * UNIT_DEVICE_TOTAL + UNIT_OUTDOOR_TOTAL
-                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + floorNum;
+                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + devNum;
 
             }
             //二次室内
             else if ((devType == DEV_SECONDOORSTATION))
             {
-                unitNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
-                roomNum = BCDToInt(ID[3]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[4]);
+                unitNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
+                roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
                 // Byte 5 values 1 and 2 become slots 6 and 7 of the room, after the six
                 // indoor-phone slots.
-                floorNum = BCDToInt(ID[5]) + UNIT_HOME_IS_COUNT - 2 - 1;
+                devNum = BCDToInt(ID[5]) + UNIT_HOME_IS_COUNT - 2 - 1;
                 num = NET_DEVICE_TOTAL + (unitNum - 1) * UNIT_DEVICE_TOTAL + UNIT_OUTDOOR_TOTAL
-                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + floorNum;
+                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + devNum;
             }
             //公共区域
             else if ((devType == DEV_DOORSTATION) || (devType == DEV_ELEVOTAR) || (devType == DEV_CARDUNIT)
                 || (ID[0] == DEV_GUARDUNIT))
             {
-                unitNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
+                unitNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
                 // The device index is 1-based, so index 1 lands on offset 0.
-                num = BCDToInt(ID[3]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[4]) -1;
+                num = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]) -1;
                 // Each public type from 49 to 53 gets a run of 10 slots at the start of the
                 // building block; type 50, building 1 and index 1 give 512 + 10 + 0 = 522.
-                num = NET_DEVICE_TOTAL + (unitNum - 1) * UNIT_DEVICE_TOTAL + (devType - 49) * UNIT_DEVICE_COUNT
+                num = NET_DEVICE_TOTAL + (unitNum - 1) * UNIT_DEVICE_TOTAL + (devType - UNIT_DEVICE_TYPE_START) * UNIT_DEVICE_COUNT
                     + num;
             }
             //非住户卡机
@@ -143,30 +143,30 @@ namespace ManagerCenter.Confige
                 // slot 1 when N is odd or slot 2 when even, in building 9999, so card 3 becomes
                 // room 2 with byte 5 = 1. The slot is then computed as for a second indoor
                 // station.
-                int CardNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
+                int CardNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
                 ID[3] = (byte)(IntToBCD((short)((CardNum + 1) / 2)) >> 8);
                 ID[4] = (byte)(IntToBCD((short)((CardNum + 1) / 2)) & 0x00FF);
                 ID[5] = (byte)((CardNum % 2) == 0 ? 2 : 1);
                 // BCDToInt(0x99) is 99, so the building number becomes 99 × 100 + 99 = 9999.
                 ID[1] = 0x99;
                 ID[2] = 0x99;
-                unitNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
-                roomNum = BCDToInt(ID[3]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[4]);
-                floorNum = BCDToInt(ID[5]) + UNIT_HOME_IS_COUNT - 2 - 1;
+                unitNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
+                roomNum = BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]);
+                devNum = BCDToInt(ID[5]) + UNIT_HOME_IS_COUNT - 2 - 1;
                 num = NET_DEVICE_TOTAL + (unitNum - 1) * UNIT_DEVICE_TOTAL + UNIT_OUTDOOR_TOTAL
-                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + floorNum;
+                    + (roomNum - 1) * UNIT_HOME_IS_COUNT + devNum;
             }
             //网络设备
             else
             {
-                floorNum = BCDToInt(ID[1]) * (UNIT_OUTDOOR_TOTAL) + BCDToInt(ID[2]);
+                devNum = BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]);
                 // Example: type 18 with index 5 gives (18 − 17) × 32 + 4 = 36, so the address is
                 // 10.0.0.36.
-                num = (devType - NET_DEVICE_TYPE_START) * NET_DEVICE_COUNT + floorNum - 1;
+                num = (devType - NET_DEVICE_TYPE_START) * NET_DEVICE_COUNT + devNum - 1;
             }
 
 
-            resultBuf[0] = UNIT_DEVICE_COUNT;
+            resultBuf[0] = 10;
             // Only the low 24 bits of the slot number are kept, high byte first.
             resultBuf[1] = (byte)(num >> 16 & 0xFF);
             resultBuf[2] = (byte)(num >> 8 & 0xFF);
@@ -188,12 +188,12 @@ namespace ManagerCenter.Confige
             {
                 resultBuf[index] = 0;
             }
-            uint temp1, temp2;
+            uint slot, temp2;
 
             // Octets 2–4 are joined back into the 24-bit slot number; octet 1 is ignored.
-            temp1 = (uint)(IP[1]);
-            temp1 = temp1 << 16;
-            temp1 = temp1 & 0xFF0000;
+            slot = IP[1];
+            slot = slot << 16;
+            slot = slot & 0xFF0000;
 
             temp2 = IP[2];
             temp2 = temp2 << 8;
@@ -201,52 +201,52 @@ namespace ManagerCenter.Confige
             uint temp3 = IP[3];
             temp2 += (ushort)temp3;
 
-            temp1 += temp2;
+            slot += temp2;
 
-            ushort unitNum, guarNum, x, z;
+            ushort unitNum, offset, num, roomNum;
             // Below 512 the slot belongs to a network device: 36 gives type 36 / 32 + 17 = 18 and
             // index 36 % 32 + 1 = 5.
-            if (temp1 < NET_DEVICE_TOTAL)
+            if (slot < NET_DEVICE_TOTAL)
             {
-                guarNum = (ushort)(temp1 % NET_DEVICE_COUNT + 1);
-                resultBuf[0] = (byte)(temp1 / NET_DEVICE_COUNT + NET_DEVICE_TYPE_START);
-                resultBuf[1] = (byte)((IntToBCD((short)guarNum) >> 8) & 0xff);
-                resultBuf[2] = (byte)((IntToBCD((short)guarNum)) & 0xff);
+                num = (ushort)(slot % NET_DEVICE_COUNT + 1);
+                resultBuf[0] = (byte)(slot / NET_DEVICE_COUNT + NET_DEVICE_TYPE_START);
+                resultBuf[1] = (byte)((IntToBCD((short)num) >> 8) & 0xff);
+                resultBuf[2] = (byte)((IntToBCD((short)num)) & 0xff);
                 
             }
             else
             {
                 // Undoes the building block layout: slot 620 gives building 1 and offset 108
                 // inside it.
-                unitNum = (ushort)((temp1 - NET_DEVICE_TOTAL) / UNIT_DEVICE_TOTAL + 1);
-                guarNum = (ushort)((temp1 - NET_DEVICE_TOTAL) % UNIT_DEVICE_TOTAL);
+                unitNum = (ushort)((slot - NET_DEVICE_TOTAL) / UNIT_DEVICE_TOTAL + 1);
+                offset = (ushort)((slot - NET_DEVICE_TOTAL) % UNIT_DEVICE_TOTAL);
 
                 resultBuf[1] = (byte)((IntToBCD((short)unitNum) >> 8) & 0xff);
                 resultBuf[2] = (byte)((IntToBCD((short)unitNum)) & 0xff);
 
-                if (guarNum < UNIT_OUTDOOR_TOTAL)
+                if (offset < UNIT_OUTDOOR_TOTAL)
                 {
                     // Offsets below 100 are public devices, so offset 10 gives type 50 and index
                     // 1.
-                    resultBuf[0] = (byte)(guarNum / UNIT_DEVICE_COUNT + 0x31);
-                    x = (ushort)(guarNum % UNIT_DEVICE_COUNT + 1);
-                    resultBuf[3] = (byte)((IntToBCD((short)x) >> 8) & 0xff);
-                    resultBuf[4] = (byte)((IntToBCD((short)x)) & 0xff);
+                    resultBuf[0] = (byte)(offset / UNIT_DEVICE_COUNT + UNIT_DEVICE_TYPE_START);
+                    num = (ushort)(offset % UNIT_DEVICE_COUNT + 1);
+                    resultBuf[3] = (byte)((IntToBCD((short)num) >> 8) & 0xff);
+                    resultBuf[4] = (byte)((IntToBCD((short)num)) & 0xff);
                 }
                 else
                 {
-                    // Offset 108 gives room (108 − 100) / 8 + 1 = 2 and x = 1. Slots 7 and 8
+                    // Offset 108 gives room (108 − 100) / 8 + 1 = 2 and num = 1. Slots 7 and 8
                     // (counting from 1) become a second indoor station with byte 5 of 1 or 2, so a
                     // card-machine address in building 9999 also comes back as type 98.
-                    z = (ushort)((guarNum - UNIT_OUTDOOR_TOTAL) / UNIT_HOME_IS_COUNT + 1);
-                    resultBuf[3] = (byte)((IntToBCD((short)z) >> 8) & 0xff);
-                    resultBuf[4] = (byte)((IntToBCD((short)z)) & 0xff);
-                    x = (ushort)((guarNum - UNIT_OUTDOOR_TOTAL) % UNIT_HOME_IS_COUNT + 1);
+                    roomNum = (ushort)((offset - UNIT_OUTDOOR_TOTAL) / UNIT_HOME_IS_COUNT + 1);
+                    resultBuf[3] = (byte)((IntToBCD((short)roomNum) >> 8) & 0xff);
+                    resultBuf[4] = (byte)((IntToBCD((short)roomNum)) & 0xff);
+                    num = (ushort)((offset - UNIT_OUTDOOR_TOTAL) % UNIT_HOME_IS_COUNT + 1);
 
                     //二次分机
-                    if (x > (UNIT_HOME_IS_COUNT - 2))
+                    if (num > (UNIT_HOME_IS_COUNT - 2))
                     {
-                        x -= (UNIT_HOME_IS_COUNT - 2);
+                        num -= (UNIT_HOME_IS_COUNT - 2);
                         resultBuf[0] = DEV_SECONDOORSTATION;
                     }
                     //住户室内机
@@ -256,7 +256,7 @@ namespace ManagerCenter.Confige
                     }
                     // Byte 5 is stored as a plain number; for values 1 to 8 this equals its BCD
                     // form.
-                    resultBuf[5] = (byte)x;
+                    resultBuf[5] = (byte)num;
                 }
             }
             return resultBuf;
@@ -279,22 +279,21 @@ namespace ManagerCenter.Confige
                 //网络公共组播	用户编号1开始 
                 case NET_MULICASTIP:
                     //如在同一区内，对于不同的楼栋和单元，公共组播IP可能不变。
-                    unitNum = (uint)( Num - 1 );
-                    num = unitNum;
+                    num = (uint)( Num - 1 );
                     break;
                 //单元公共组播
                 case UNIT_MULICASTIP:
                     // Here the building takes byte 1 as hundreds and byte 2 as units, as the
                     // other branches do.
-                    unitNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[2]));
+                    unitNum = (uint)(BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]));
                     // Each building gets 611 group numbers after the first 512; Num is 1-based.
                     num = UNIT_PUBLIC_COUNT + (unitNum - 1) * UNIT_FID_TOTAL
                             + (uint)(Num - 1);
                     break;
                 //单位内广播
                 case INDOOR_MULICASTIP:
-                    unitNum = (uint)(BCDToInt(ID[1]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[2]));
-                    uint roomNum = (uint)(BCDToInt(ID[3]) * UNIT_OUTDOOR_TOTAL + BCDToInt(ID[4]) - 1);
+                    unitNum = (uint)(BCDToInt(ID[1]) * 100 + BCDToInt(ID[2]));
+                    uint roomNum = (uint)(BCDToInt(ID[3]) * 100 + BCDToInt(ID[4]) - 1);
                     // The in-home group sits 512 numbers into the building's run: building 1, room
                     // 1 gives 512 + 0 + 512 + 0 = 1024, so 238.0.4.0.
                     num = UNIT_PUBLIC_COUNT + (unitNum - 1) * UNIT_FID_TOTAL
