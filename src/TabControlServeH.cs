@@ -35,28 +35,24 @@ namespace ManagerCenter.Confige
                 backbrush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.Control);
                 forebrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
             }
-            string tabname = tabcontrol.TabPages[e.Index].Text;
-            StringFormat stringflags = new StringFormat();
 
             //为所有选项卡设置背景色
             e.Graphics.FillRectangle(backbrush, e.Bounds);
-            Rectangle r = e.Bounds;
 
             // GetTabRect returns the rectangle of the tab being drawn, and centering on both axes
             // inside it places the caption mid-header.
             Rectangle _Rect = tabcontrol.GetTabRect(e.Index);
             RectangleF _Rectf = _Rect;
             Graphics g = e.Graphics;
-            StringFormat _SringFormat = new StringFormat();
-            _SringFormat.LineAlignment = StringAlignment.Center;
-            _SringFormat.Alignment = StringAlignment.Center;
+            StringFormat _StringFormat = new StringFormat();
+            _StringFormat.LineAlignment = StringAlignment.Center;
+            _StringFormat.Alignment = StringAlignment.Center;
             Font _Font = tabcontrol.Font;
             SolidBrush _FontBrush = new SolidBrush(Color.Black);
-            g.DrawString(tabcontrol.TabPages[e.Index].Text, _Font, _FontBrush, _Rectf, _SringFormat);
+            g.DrawString(tabcontrol.TabPages[e.Index].Text, _Font, _FontBrush, _Rectf, _StringFormat);
             // Release what was made for this call; Brushes.Black and e.Font are shared and stay.
             _FontBrush.Dispose();
-            _SringFormat.Dispose();
-            stringflags.Dispose();
+            _StringFormat.Dispose();
             backbrush.Dispose();
             if (forebrush != Brushes.Black)
                 forebrush.Dispose();
