@@ -248,8 +248,8 @@ namespace ManagerCenter.Confige
                         roomtype = 5;
                         break;
                 }
-                // IP[1] = 0 and a zero top in IP[2] form the k == 0 case of Change_IPToID; for
-                // example, header 0x14 with 00 07 gives 10.0.4.7.
+                // IP[1] = 0 and a zero top in IP[2] form the Unit_Num == 0 case of Change_IPToID;
+                // for example, header 0x14 with 00 07 gives 10.0.4.7.
                 IP[1] = 0;
                 IP[2] = (byte)(roomtype);
                 IP[3] = (byte)Num;       //实际编号是高3位
@@ -265,24 +265,23 @@ namespace ManagerCenter.Confige
         public static byte[] Change_IPToID(byte[] IP)
         {
             int roomtype;
-            short Unit_Num, Floor_Num, Room_Num, Num_High;
+            short Room_Num;
             short num;
-            int k = 0;
+            int Unit_Num = 0;
             int i, m;
             // The new array starts zeroed, so any type code that no switch below matches leaves
             // ID[0] as 0.
             byte[] ID = new byte[6];
             // This writes into the caller's array, so its first byte is 10 after the call.
             IP[0] = 0x0a;
-            // k rebuilds the 10-bit unit value, with IP[1] as bits 9..2 and the top two bits of
-            // IP[2] as bits 1..0; for example, 30 and 197 give 120 + 3 = 123.
-            k = IP[1];
-            k = k << 2;
-            k += (IP[2] & 0xc0) >> 6;
+            // Unit_Num rebuilds the 10-bit unit value, with IP[1] as bits 9..2 and the top two bits
+            // of IP[2] as bits 1..0; for example, 30 and 197 give 120 + 3 = 123.
+            Unit_Num = IP[1];
+            Unit_Num = Unit_Num << 2;
+            Unit_Num += (IP[2] & 0xc0) >> 6;
 
-            if (k == 0)
+            if (Unit_Num == 0)
             {
-                Unit_Num = IP[3];
                 roomtype = (IP[2] & 0x3f);
                 switch (roomtype)
                 {
@@ -307,17 +306,16 @@ namespace ManagerCenter.Confige
                         break;
 
                 }
-                Unit_Num = (short)(Unit_Num / 100);
                 num = (short)(IP[3] % 100);
 
-                ID[1] = (byte)(IntToBCD(Unit_Num));
+                ID[1] = (byte)(IntToBCD((short)(IP[3] / 100)));
                 ID[2] = (byte)(IntToBCD(num));
 
                 ID[3] = 0;
                 ID[4] = 0;
                 ID[5] = 0;
             }
-            else if (k == 0x3ff)  //楼栋或小区，增加点直接定位楼栋和小区
+            else if (Unit_Num == 0x3ff)  //楼栋或小区，增加点直接定位楼栋和小区
             {
                 // i joins the low six bits of IP[2] with the low five bits of IP[3], reversing the
                 // forward split.
@@ -365,29 +363,22 @@ namespace ManagerCenter.Confige
                             ID[0] = 0x36;
                             break;
                     }
-                    // k is split into its tens and last digit, for example 123 into 0x12 and 0x03;
-                    // this matches the forward ID[1]*10 + ID[2] only when ID[2] was 0..9.
-                    Unit_Num = (short)(k / 10);
-                    Floor_Num = (short)(k % 10);
-
-                    Num_High = (short)(num / 100);
-                    Room_Num = (short)(num % 100);
-                    ID[1] = (byte)IntToBCD(Unit_Num);
-                    ID[2] = (byte)IntToBCD(Floor_Num);
-                    ID[3] = (byte)IntToBCD(Num_High);
-                    ID[4] = (byte)IntToBCD(Room_Num);
+                    // Unit_Num is split into its tens and last digit, for example 123 into 0x12 and
+                    // 0x03; this matches the forward ID[1]*10 + ID[2] only when ID[2] was 0..9.
+                    ID[1] = (byte)IntToBCD((short)(Unit_Num / 10));
+                    ID[2] = (byte)IntToBCD((short)(Unit_Num % 10));
+                    ID[3] = (byte)IntToBCD((short)(num / 100));
+                    ID[4] = (byte)IntToBCD((short)(num % 100));
                     ID[5] = 0;
                 }
                 else//其他增加点
                 {
-                    Floor_Num = (short)((IP[3] & 0x1f) + 1);
+                    Room_Num = (short)((IP[3] & 0x1f) + 1);
                     num = (short)(((IP[3] & 0xe0) >> 5) + 1);
-                    Unit_Num = (short)(k / 10);
-                    Room_Num = (short)(k % 10);
-                    ID[1] = (byte)IntToBCD(Unit_Num);
-                    ID[2] = (byte)IntToBCD(Room_Num);
+                    ID[1] = (byte)IntToBCD((short)(Unit_Num / 10));
+                    ID[2] = (byte)IntToBCD((short)(Unit_Num % 10));
                     ID[3] = (byte)IntToBCD((short)roomtype);
-                    ID[4] = (byte)IntToBCD(Floor_Num);
+                    ID[4] = (byte)IntToBCD(Room_Num);
                     ID[5] = (byte)IntToBCD(num);
                     // This uses the same above-six split between 0x61 and 0x62 as the no-unit
                     // branch.

@@ -482,7 +482,7 @@ namespace ManagerCenter.Confige
             Unit_Num += (IP[2] & 0xC0) >> 6;
             System.Int16 Num;
             System.Int16 Num_High, Num_Low;
-            if (Unit_Num == 0)                      //设备对呼叫管理中心，本机ID取管理中心ID，其它机号取B4 B5
+            if (Unit_Num == 0)                  //设备对呼叫管理中心，本机ID取管理中心ID，其它机号取B4 B5
             {
                 Num = IP[3];
                 // The low 6 bits of byte 2 hold the type code 0 to 4; any other code leaves ID[0]
@@ -506,7 +506,7 @@ namespace ManagerCenter.Confige
                 ID[4] = 0;
                 ID[5] = 0;
             }
-            else if (Unit_Num == 0x3FF)             //地铁分控器 （Abb已经确定的，没有这种情况）
+            else if (Unit_Num == 0x3FF)         //地铁分控器 （Abb已经确定的，没有这种情况）
             {
                 Num_Low = (System.Int16)(((IP[2] & 0x3F) << 5) + (((IP[3]) & 0xF8) >> 3));
                 Type_Adder = (IP[3] & 0x07) + 1;
